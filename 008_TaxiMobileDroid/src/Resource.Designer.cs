@@ -1083,6 +1083,9 @@ namespace Taxi.Mobile.Droid {
 			// aapt resource value: 0x7f020084
 			public const int common_signin_btn_text_pressed_light = 2130837636;
 			
+			// aapt resource value: 0x7f0200d9
+			public const int ic_action_place = 2130837721;
+			
 			// aapt resource value: 0x7f020085
 			public const int ic_plusone_medium_off_client = 2130837637;
 			
@@ -1146,6 +1149,15 @@ namespace Taxi.Mobile.Droid {
 			// aapt resource value: 0x7f020099
 			public const int icon_map_to = 2130837657;
 			
+			// aapt resource value: 0x7f0200da
+			public const int icon_message_error = 2130837722;
+			
+			// aapt resource value: 0x7f0200db
+			public const int icon_message_failure = 2130837723;
+			
+			// aapt resource value: 0x7f0200dc
+			public const int icon_message_success = 2130837724;
+			
 			// aapt resource value: 0x7f02009a
 			public const int icon_microphone = 2130837658;
 			
@@ -1160,6 +1172,21 @@ namespace Taxi.Mobile.Droid {
 			
 			// aapt resource value: 0x7f02009e
 			public const int location = 2130837662;
+			
+			// aapt resource value: 0x7f0200dd
+			public const int map_pin_blue = 2130837725;
+			
+			// aapt resource value: 0x7f0200de
+			public const int map_pin_green = 2130837726;
+			
+			// aapt resource value: 0x7f0200df
+			public const int map_pin_red = 2130837727;
+			
+			// aapt resource value: 0x7f0200e0
+			public const int pin_A = 2130837728;
+			
+			// aapt resource value: 0x7f0200e1
+			public const int pin_B = 2130837729;
 			
 			// aapt resource value: 0x7f02009f
 			public const int theme_ab_background_textured_pop = 2130837663;
@@ -1345,8 +1372,35 @@ namespace Taxi.Mobile.Droid {
 		
 		public class Id {
 			
+			// aapt resource value: 0x7f050071
+			public const int LoginView_Password = 2131034225;
+			
+			// aapt resource value: 0x7f050072
+			public const int LoginView_Phone = 2131034226;
+			
 			// aapt resource value: 0x7f05001d
 			public const int MvxBindingTagUnique = 2131034141;
+			
+			// aapt resource value: 0x7f050073
+			public const int OrderDateTime_BtnSelectDate = 2131034227;
+			
+			// aapt resource value: 0x7f050074
+			public const int OrderDateTime_BtnSelectTime = 2131034228;
+			
+			// aapt resource value: 0x7f050075
+			public const int OrderDetailsView_Map = 2131034229;
+			
+			// aapt resource value: 0x7f050076
+			public const int SuggestionsView_Address = 2131034230;
+			
+			// aapt resource value: 0x7f050077
+			public const int SuggestionsView_House = 2131034231;
+			
+			// aapt resource value: 0x7f050078
+			public const int SuggestionsView_Voice = 2131034232;
+			
+			// aapt resource value: 0x7f050079
+			public const int Welcome_TxtSkip = 2131034233;
 			
 			// aapt resource value: 0x7f050020
 			public const int action_bar = 2131034144;
@@ -1383,6 +1437,9 @@ namespace Taxi.Mobile.Droid {
 			
 			// aapt resource value: 0x7f050029
 			public const int activity_chooser_view_content = 2131034153;
+			
+			// aapt resource value: 0x7f05007a
+			public const int alarmagreement_detail = 2131034234;
 			
 			// aapt resource value: 0x7f05000b
 			public const int always = 2131034123;
@@ -1447,6 +1504,9 @@ namespace Taxi.Mobile.Droid {
 			// aapt resource value: 0x7f05000d
 			public const int collapseActionView = 2131034125;
 			
+			// aapt resource value: 0x7f05007b
+			public const int content = 2131034235;
+			
 			// aapt resource value: 0x7f05002c
 			public const int default_activity_button = 2131034156;
 			
@@ -1470,6 +1530,15 @@ namespace Taxi.Mobile.Droid {
 			
 			// aapt resource value: 0x7f050030
 			public const int expanded_menu = 2131034160;
+			
+			// aapt resource value: 0x7f05007c
+			public const int footer = 2131034236;
+			
+			// aapt resource value: 0x7f05007d
+			public const int googleMapInfoWinodw_title = 2131034237;
+			
+			// aapt resource value: 0x7f05007e
+			public const int header = 2131034238;
 			
 			// aapt resource value: 0x7f050014
 			public const int home = 2131034132;
@@ -1534,6 +1603,9 @@ namespace Taxi.Mobile.Droid {
 			// aapt resource value: 0x7f05002d
 			public const int list_item = 2131034157;
 			
+			// aapt resource value: 0x7f05007f
+			public const int location_map = 2131034239;
+			
 			// aapt resource value: 0x7f050069
 			public const int lstOrders = 2131034217;
 			
@@ -1561,6 +1633,12 @@ namespace Taxi.Mobile.Droid {
 			// aapt resource value: 0x7f05006f
 			public const int menuOrderList = 2131034223;
 			
+			// aapt resource value: 0x7f050080
+			public const int message_icon = 2131034240;
+			
+			// aapt resource value: 0x7f050081
+			public const int message_text = 2131034241;
+			
 			// aapt resource value: 0x7f050054
 			public const int microphone = 2131034196;
 			
@@ -1575,6 +1653,15 @@ namespace Taxi.Mobile.Droid {
 			
 			// aapt resource value: 0x7f050000
 			public const int normal = 2131034112;
+			
+			// aapt resource value: 0x7f050082
+			public const int optionsmenu_exit = 2131034242;
+			
+			// aapt resource value: 0x7f050083
+			public const int optionsmenu_location = 2131034243;
+			
+			// aapt resource value: 0x7f050084
+			public const int optionsmenu_orders = 2131034244;
 			
 			// aapt resource value: 0x7f050062
 			public const int phoneNumber = 2131034210;
@@ -1707,6 +1794,18 @@ namespace Taxi.Mobile.Droid {
 		
 		public class Layout {
 			
+			// aapt resource value: 0x7f03003a
+			public const int Alarm = 2130903098;
+			
+			// aapt resource value: 0x7f03003b
+			public const int AlarmAgreement = 2130903099;
+			
+			// aapt resource value: 0x7f03003c
+			public const int BASE = 2130903100;
+			
+			// aapt resource value: 0x7f03003d
+			public const int Location = 2130903101;
+			
 			// aapt resource value: 0x7f030000
 			public const int abc_action_bar_decor = 2130903040;
 			
@@ -1800,6 +1899,9 @@ namespace Taxi.Mobile.Droid {
 			// aapt resource value: 0x7f03001e
 			public const int bro_common_speech_wait_dialog = 2130903070;
 			
+			// aapt resource value: 0x7f03003e
+			public const int customGoogleMapInfoWindow = 2130903102;
+			
 			// aapt resource value: 0x7f03001f
 			public const int item_message = 2130903071;
 			
@@ -1832,6 +1934,15 @@ namespace Taxi.Mobile.Droid {
 			
 			// aapt resource value: 0x7f030029
 			public const int map_info_window = 2130903081;
+			
+			// aapt resource value: 0x7f03003f
+			public const int message = 2130903103;
+			
+			// aapt resource value: 0x7f030040
+			public const int pageUserOrdersListHeaderItem = 2130903104;
+			
+			// aapt resource value: 0x7f030041
+			public const int pageUserOrdersListItem = 2130903105;
 			
 			// aapt resource value: 0x7f03002a
 			public const int screen_address_select = 2130903082;
@@ -1878,8 +1989,38 @@ namespace Taxi.Mobile.Droid {
 			// aapt resource value: 0x7f030038
 			public const int speechkit_recognizer_activity = 2130903096;
 			
+			// aapt resource value: 0x7f030042
+			public const int splash = 2130903106;
+			
 			// aapt resource value: 0x7f030039
 			public const int support_simple_spinner_dropdown_item = 2130903097;
+			
+			// aapt resource value: 0x7f030043
+			public const int view_create_order = 2130903107;
+			
+			// aapt resource value: 0x7f030044
+			public const int view_create_order_datetime = 2130903108;
+			
+			// aapt resource value: 0x7f030045
+			public const int view_login = 2130903109;
+			
+			// aapt resource value: 0x7f030046
+			public const int view_order_details = 2130903110;
+			
+			// aapt resource value: 0x7f030047
+			public const int view_order_options = 2130903111;
+			
+			// aapt resource value: 0x7f030048
+			public const int view_orders = 2130903112;
+			
+			// aapt resource value: 0x7f030049
+			public const int view_registration = 2130903113;
+			
+			// aapt resource value: 0x7f03004a
+			public const int view_select_address = 2130903114;
+			
+			// aapt resource value: 0x7f03004b
+			public const int view_welcome = 2130903115;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1891,8 +2032,17 @@ namespace Taxi.Mobile.Droid {
 		
 		public class Menu {
 			
+			// aapt resource value: 0x7f0c0001
+			public const int actionbar_ok = 2131492865;
+			
+			// aapt resource value: 0x7f0c0002
+			public const int actionbar_orders = 2131492866;
+			
 			// aapt resource value: 0x7f0c0000
 			public const int main = 2131492864;
+			
+			// aapt resource value: 0x7f0c0003
+			public const int optionsmenu = 2131492867;
 			
 			static Menu() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
