@@ -349,7 +349,8 @@ namespace Privenex.DataRepository
             var otherEntities = properties.Select(x => new
             {
                 Attribute = x.GetCustomAttribute<ForeignKeyAttribute>(), Property = x
-            }).Where(x => entityType.GetProperty(x.Attribute.ForeignFieldName) == null);
+            }).Where(x => entityType.GetProperty(x.Attribute.ForeignFieldName) == null ||
+                          x.Attribute.ForeignFieldName == pkName);
 
             foreach (var item in otherEntities)
             {

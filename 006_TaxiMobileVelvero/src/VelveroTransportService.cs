@@ -276,7 +276,7 @@ namespace Taxi.Mobile.Velvero
             if (param != null)
                 request = request.Union(param).ToDictionary(x => x.Key, x => x.Value);
 
-            DownloadHelper.PostDataAsync("https://srv1.dispatch.example/api/", request, new DownloadHelper.JsonDeserializer(), CookieStore,
+            DownloadHelper.PostDataAsync<TResponse>(System.Environment.GetEnvironmentVariable("TAXI_DISPATCH_URL") ?? "https://srv1.dispatch.example/api/", request, new DownloadHelper.JsonDeserializer(), CookieStore,
                 response =>
                     {
                         BriribexResponse responseData = response.Data as BriribexResponse;

@@ -35,6 +35,18 @@ namespace Privenex.Droid.Common.Views
 
         protected string FlurryKey { get; set; }
 
+		public new TModel ViewModel
+		{
+			get
+			{
+				return (TModel)base.ViewModel;
+			}
+			set
+			{
+				base.ViewModel = value;
+			}
+		}
+
         #region Fields
         
         protected RelativeLayout Header;

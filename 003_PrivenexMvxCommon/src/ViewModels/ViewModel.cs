@@ -56,7 +56,7 @@ namespace Privenex.Mvx.Common.ViewModels
             HideMessage(MessageType.Background);
         }
 
-        protected virtual void ShowMessage(string messageText, MessageType messageType,Action callback=null)
+        protected virtual void ShowMessage(string messageText, MessageType messageType = MessageType.Default, Action callback=null)
         {
             // The cast cannot fail because the backing field is always this concrete type.
             var message = ShowMessageRequest as InteractionRequest<ProgressMessageResult>;

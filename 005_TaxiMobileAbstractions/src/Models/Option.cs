@@ -12,6 +12,12 @@ namespace Taxi.Mobile.Abstractions.Models
     [Table("tbl_OrderOptions")]
     public class Option : ModelBase
     {
+        public Option()
+        {
+            // Each option gets its own key, so the options of an order never share one row.
+            Id = Guid.NewGuid();
+        }
+
         [PrimaryKey]
         public Guid Id { get; set; }
         public Guid OrderId { get; set; }

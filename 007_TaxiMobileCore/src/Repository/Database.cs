@@ -294,6 +294,8 @@ namespace Taxi.Mobile.Core.Repository
                     context.CreateTable<Option>();
                     context.CreateTable<Fare>();
                     context.CreateTable<Driver>();
+                    // Orders hold TaxiAddress items, stored in Address's table with ServiceId too.
+                    context.CreateTable<TaxiAddress>();
                     context.CreateTable<Address>();
                     context.CreateTable<EventLog>();
 					context.CreateTable<Provider> ();

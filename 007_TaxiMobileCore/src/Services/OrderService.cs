@@ -326,6 +326,8 @@ namespace Taxi.Mobile.Core.Services
 				SaveOrder(order);
 			}
 
+			// Active local orders missing from the server reply are asked for one by one.
+			CheckNotExistedOrders(info.Orders);
 			Messenger.Publish(info);
 			TryToStartWatch();
 		}
@@ -338,8 +340,6 @@ namespace Taxi.Mobile.Core.Services
 		{
 			if (GetCountOfActiveOrders() > 0)
 			{
-				// Active local orders missing from the server reply are asked for one by one.
-				CheckNotExistedOrders(GetAllOrders().Where(x => !x.IsFinalStatus).ToArray());
 				Task.Factory.StartNew(() =>
 				{
 					var wait = new ManualResetEvent(false);

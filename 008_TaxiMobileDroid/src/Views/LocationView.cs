@@ -7,7 +7,6 @@ using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
 using Android.Runtime;
 
-using Privenex.Droid.Common.Extensions;
 using Privenex.Droid.Common.Helpers;
 
 using Privenex.Mvx.Common.ViewModels;

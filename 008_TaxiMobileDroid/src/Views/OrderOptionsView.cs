@@ -1,5 +1,4 @@
 using Android.App;
-using Privenex.Mvx.Common.Droid;
 using Taxi.Mobile.Core.ViewModels;
 
 namespace Taxi.Mobile.Droid.Views

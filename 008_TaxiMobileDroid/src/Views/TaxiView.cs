@@ -6,7 +6,7 @@ using Android.Widget;
 using Android.Support.V4.App;
 using Privenex.Common.Entities;
 using Privenex.Droid.Common.Views;
-using Privenex.Mvx.Common.TextSource;
+using static Privenex.Mvx.Common.TextSource;
 using Privenex.Mvx.Common.ViewModels;
 using Cirrious.MvvmCross.Binding.Droid.BindingContext;
 using Taxi.Mobile.Core.ViewModels;
@@ -91,10 +91,10 @@ namespace Taxi.Mobile.Droid.Views
             switch(item.ItemId)
             {
                 case Resource.Id.optionsmenu_location:
-                    ViewModel.ShowViewModel<LocationViewModel>();
+                    ViewModel.ShowViewModel<LocationViewModel>(null);
                     break;
                 case Resource.Id.optionsmenu_orders:
-                    ViewModel.ShowViewModel<OrdersViewModel>();
+                    ViewModel.ShowViewModel<OrdersViewModel>(null);
                     break;
                 case Android.Resource.Id.Home:
                     try
