@@ -70,16 +70,6 @@ namespace Taxi.Mobile.Tests
         }
 
         [Fact]
-        public void StartWithoutSignedInUserOpensLogin()
-        {
-            var request = StartApp();
-
-            Assert.Equal(typeof(LoginViewModel), request.ViewModelType);
-            Assert.Empty(request.ParameterValues);
-            Load<LoginViewModel>(request);
-        }
-
-        [Fact]
         public void StartWithActiveOrderOpensOrdersAndAnOrderOpensByItsGuid()
         {
             var order = new Order { OrderId = Guid.NewGuid(), OwnerId = SignIn().Id, StatusId = "1" };

@@ -15,42 +15,45 @@ namespace Taxi.Mobile.Tests
 {
     /// <summary>
     /// Local storage through the app's Database on a real SQLite file in a temp folder. Database
-    /// checks its file once per process (a static flag), so these tests run one at a time and each
-    /// starts as a fresh process would.
+    /// checks its file once per process (a static flag), so these tests run one at a time with the
+    /// app's other tests and each starts, and leaves, as a fresh process would.
     /// </summary>
-    [Collection("Database")]
+    [Collection("App")]
     public class StorageTests : IDisposable
     {
         /// <summary>The device's files for Database: a temp folder stands in for the database folder.</summary>
         private class TempEnvironment : IEnvironmentProvider
         {
-            public string Folder = Path.Combine(Path.GetTempPath(), "taxi-storage-" + Guid.NewGuid().ToString("N"));
+            public readonly string Folder = Directory.CreateTempSubdirectory("taxi-storage-").FullName;
 
             public bool IsFileExists(string path) { return File.Exists(path); }
             public void DeleteFile(string path) { File.Delete(path); }
             public string CompinePath(string path1, string path2) { return Path.Combine(path1, path2); }
-            public string GetDatabaseFolder() { Directory.CreateDirectory(Folder); return Folder; }
+            public string GetDatabaseFolder() { return Folder; }
             public bool CheckInternetConnection() { return true; }
         }
 
         private readonly TempEnvironment _environment = new TempEnvironment();
         private readonly SQLitePlatformAndroid _platform = new SQLitePlatformAndroid();
 
-        private string DbFile { get { return Path.Combine(_environment.GetDatabaseFolder(), "appdata.mdb"); } }
+        private string DbFile { get { return Path.Combine(_environment.Folder, "appdata.mdb"); } }
 
         /// <summary>A new Database as after an app start: the file check runs again.</summary>
         private Database Start()
         {
-            typeof (Database).GetProperty("IsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            ForgetCheck();
             return new Database(_environment, _platform);
+        }
+
+        private static void ForgetCheck()
+        {
+            typeof (Database).GetProperty("IsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         public void Dispose()
         {
-            if (Directory.Exists(_environment.Folder))
-            {
-                Directory.Delete(_environment.Folder, true);
-            }
+            ForgetCheck();
+            Directory.Delete(_environment.Folder, true);
         }
 
         /// <summary>An order as OrderService.Create builds it from the provider's specs.</summary>

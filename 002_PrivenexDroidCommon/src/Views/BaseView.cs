@@ -35,17 +35,17 @@ namespace Privenex.Droid.Common.Views
 
         protected string FlurryKey { get; set; }
 
-		public new TModel ViewModel
-		{
-			get
-			{
-				return (TModel)base.ViewModel;
-			}
-			set
-			{
-				base.ViewModel = value;
-			}
-		}
+        public new TModel ViewModel
+        {
+            get
+            {
+                return (TModel)base.ViewModel;
+            }
+            set
+            {
+                base.ViewModel = value;
+            }
+        }
 
         #region Fields
         

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using Cirrious.CrossCore.Platform;
 
 namespace Taxi.Mobile.Droid.Implementation

@@ -80,7 +80,7 @@ namespace Cirrious.MvvmCross.Binding.Droid.Binders
     /// Resource class) into views: a bare tag is a framework view, "Prefix.Name" uses the setup's
     /// namespace abbreviations, any other dotted tag is a full class name.
     /// </summary>
-    public static class MvxLayoutReader
+    internal static class MvxLayoutReader
     {
         public const string ResAutoNamespace = "http://schemas.android.com/apk/res-auto";
 
@@ -143,7 +143,7 @@ namespace Cirrious.MvvmCross.Binding.Droid.Binders
     }
 
     /// <summary>The attributes of one layout element (namespace declarations left out).</summary>
-    public class MvxXmlAttributeSet : Java.Lang.Object, IAttributeSet
+    internal class MvxXmlAttributeSet : Java.Lang.Object, IAttributeSet
     {
         private readonly XAttribute[] _attributes;
 
@@ -175,7 +175,7 @@ namespace Cirrious.MvvmCross.Binding.Droid.Binders
     }
 
     /// <summary>The text of the key (the parameter) from a language binder.</summary>
-    public class MvxLanguageConverter : MvxValueConverter<IMvxLanguageBinder, string>
+    internal class MvxLanguageConverter : MvxValueConverter<IMvxLanguageBinder, string>
     {
         protected override string Convert(IMvxLanguageBinder value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -188,7 +188,7 @@ namespace Cirrious.MvvmCross.Binding.Droid.Binders
     /// command; its CanExecute sets Enabled), Visible/Hidden (Visibility Visible or Gone) and a
     /// list's SelectedItem (two-way). Anything else is left to the plain property binding.
     /// </summary>
-    public class MvxAndroidTargetBindingFactory : IMvxTargetBindingFactory
+    internal class MvxAndroidTargetBindingFactory : IMvxTargetBindingFactory
     {
         public MvxTargetBinding CreateBinding(object target, string targetName)
         {
@@ -262,7 +262,7 @@ namespace Cirrious.MvvmCross.Binding.Droid.Binders
     }
 
     /// <summary>A target set by a delegate; hook, when given, starts reporting the target's own changes and returns how to stop.</summary>
-    public class MvxViewTargetBinding : MvxTargetBinding
+    internal class MvxViewTargetBinding : MvxTargetBinding
     {
         private readonly Type _targetType;
         private readonly MvxBindingMode _defaultMode;

@@ -52,7 +52,7 @@ namespace Cirrious.MvvmCross.Droid.Views
                 var owner = eventSource as IMvxBindingContextOwner;
                 if (owner != null && owner.BindingContext != null)
                     owner.BindingContext.ClearAllBindings();
-                var top = Mvx.Resolve<IMvxAndroidCurrentTopActivity>() as MvxAndroidCurrentTopActivity;
+                var top = Top();
                 if (top != null && top.Activity == activity)
                     top.Activity = null;
             };
@@ -60,9 +60,15 @@ namespace Cirrious.MvvmCross.Droid.Views
 
         internal static void SetTop(Activity activity)
         {
-            var top = Mvx.Resolve<IMvxAndroidCurrentTopActivity>() as MvxAndroidCurrentTopActivity;
+            var top = Top();
             if (top != null)
                 top.Activity = activity;
+        }
+
+        private static MvxAndroidCurrentTopActivity Top()
+        {
+            IMvxAndroidCurrentTopActivity top;
+            return Mvx.TryResolve(out top) ? top as MvxAndroidCurrentTopActivity : null;
         }
     }
 
