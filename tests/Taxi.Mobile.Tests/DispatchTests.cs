@@ -1,21 +1,14 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Threading.Tasks;
 using Cirrious.CrossCore;
 using Cirrious.CrossCore.Localization;
-using Cirrious.CrossCore.Plugins;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Cirrious.MvvmCross.ViewModels;
-using Cirrious.MvvmCross.Views;
-using Privenex.Common.Abstractions;
 using Privenex.Mvx.Common.Messages;
-using SQLite.Net.Interop;
-using SQLite.Net.Platform.XamarinAndroid;
 using TaxiDispatch;
 using Taxi.Mobile.Abstractions;
 using Taxi.Mobile.Abstractions.Models;
@@ -25,6 +18,7 @@ using Taxi.Mobile.Core.Services.Authentication;
 using Taxi.Mobile.Core.ViewModels;
 using Taxi.Mobile.Velvero;
 using Xunit;
+using static Taxi.Mobile.Tests.TestApp;
 
 namespace Taxi.Mobile.Tests
 {
@@ -35,7 +29,7 @@ namespace Taxi.Mobile.Tests
     [Collection("App")]
     public class DispatchTests : IDisposable
     {
-        private readonly string _folder = Directory.CreateTempSubdirectory().FullName;
+        private readonly TempFolder _environment = new TempFolder();
         private readonly LogWriter _log = new LogWriter();
         private readonly RecordingDispatcher _dispatcher = new RecordingDispatcher();
         private DispatchServer _server;
@@ -46,7 +40,7 @@ namespace Taxi.Mobile.Tests
             if (_server != null)
                 _server.Stop();
             Environment.SetEnvironmentVariable("TAXI_DISPATCH_URL", null);
-            Directory.Delete(_folder, true);
+            _environment.Dispose();
         }
 
         /// <summary>
@@ -59,19 +53,10 @@ namespace Taxi.Mobile.Tests
             _server.Start();
             Environment.SetEnvironmentVariable("TAXI_DISPATCH_URL", _server.Url);
 
-            Mvx.ClearAll();
-            new MvxPluginBootstrapAction<Cirrious.MvvmCross.Plugins.Messenger.PluginLoader>().Run();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(_dispatcher);
+            TestApp.Register(_dispatcher, _environment);
             Mvx.RegisterSingleton<IMvxTextProvider>(new KeyTexts());
-            Mvx.RegisterSingleton<IEnvironmentProvider>(new FolderEnvironment(_folder));
-            Mvx.RegisterSingleton<ISQLitePlatform>(new SQLitePlatformAndroid());
             Mvx.LazyConstructAndRegisterSingleton<ITransportService, VelveroTransportService>();
             new App().Initialize();
-        }
-
-        private static T Load<T>(MvxViewModelRequest request)
-        {
-            return Assert.IsType<T>(new MvxViewModelLoader().LoadViewModel(request));
         }
 
         /// <summary>
@@ -85,16 +70,6 @@ namespace Taxi.Mobile.Tests
             Assert.True(received.Task.Wait(TimeSpan.FromSeconds(10)), typeof(T).Name + " not published");
             GC.KeepAlive(token);
             return received.Task.Result;
-        }
-
-        private static void Until(Func<bool> condition, int seconds = 10)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Thread.Sleep(50);
-            }
         }
 
         /// <summary>
@@ -149,7 +124,7 @@ namespace Taxi.Mobile.Tests
 
             registration.Code = CodeSentTo("+79001112233");
             Assert.True(Published<AuthenticationVerificationInfo>(() => registration.CheckCodeCommand.Execute(null)).IsSuccessful);
-            Until(() => _dispatcher.Requests.Any(x => x.ViewModelType == typeof(LocationViewModel)));
+            WaitFor(() => _dispatcher.Requests.Any(x => x.ViewModelType == typeof(LocationViewModel)));
             var user = Mvx.Resolve<IUserService>().GetCurrentUser();
             Assert.Equal("+79001112233", user.Phone);
             Assert.Equal("Анна", user.Name);
@@ -175,7 +150,7 @@ namespace Taxi.Mobile.Tests
 
             login.Code = CodeSentTo("+79002223344");
             Assert.True(Published<AuthenticationVerificationInfo>(() => login.CheckCodeCommand.Execute(null)).IsSuccessful);
-            Until(() => _dispatcher.Requests.Any(x => x.ViewModelType == typeof(LocationViewModel)));
+            WaitFor(() => _dispatcher.Requests.Any(x => x.ViewModelType == typeof(LocationViewModel)));
             Assert.True(Mvx.Resolve<IUserService>().GetCurrentUser().IsAuthenicated);
             GC.KeepAlive(token);
         }
@@ -185,7 +160,7 @@ namespace Taxi.Mobile.Tests
         {
             StartApp();
             var repository = Mvx.Resolve<IRepository>();
-            Until(() => repository.GetProvider() != null);
+            WaitFor(() => repository.GetProvider() != null);
 
             var specs = repository.GetProvider().Specs;
             Assert.Equal(new[] { "animal", "baggage", "child_seat", "conditioner", "nonsmoking" }, specs.Select(x => x.Key).OrderBy(x => x));
@@ -204,7 +179,7 @@ namespace Taxi.Mobile.Tests
             var summary = Load<CreateOrderViewModel>(new MvxViewModelRequest(typeof(CreateOrderViewModel), null));
 
             Published<OrderCalculationInfo>(summary.OnActivated);
-            Until(() => summary.HaveFares);
+            WaitFor(() => summary.HaveFares);
             Assert.Equal(new[] { "1", "2", "3" }, summary.Fares.Select(x => x.Name));
             Assert.True(summary.Fares[0].Price < summary.Fares[1].Price && summary.Fares[1].Price < summary.Fares[2].Price);
             // Nothing chosen yet, so the server's default class is selected.
@@ -219,7 +194,7 @@ namespace Taxi.Mobile.Tests
             var order = Assert.Single(orders.Orders);
             Assert.Equal(created.Order.ServiceId, order.ServiceId);
             // The list asks the server again every 10 s while an order is active.
-            Until(() => order.StatusId == "1" && order.Driver != null, 15);
+            WaitFor(() => order.StatusId == "1" && order.Driver != null, 15);
             Assert.Equal("а123вс", order.Driver.Number);
             Assert.Equal("Renault Logan", order.Driver.CarModel);
             Assert.Equal("белый", order.Driver.CarColor);
@@ -263,41 +238,7 @@ namespace Taxi.Mobile.Tests
             var orders = Load<OrdersViewModel>(new MvxViewModelRequest(typeof(OrdersViewModel), null));
 
             Assert.Equal("99999", Assert.Single(orders.Orders).ServiceId);
-            Until(() => repository.GetOrders(user.Id).Length == 0);
-        }
-
-        private class RecordingDispatcher : IMvxViewDispatcher
-        {
-            public readonly List<MvxViewModelRequest> Requests = new List<MvxViewModelRequest>();
-
-            public bool RequestMainThreadAction(Action action)
-            {
-                action();
-                return true;
-            }
-
-            public bool ShowViewModel(MvxViewModelRequest request)
-            {
-                lock (Requests)
-                    Requests.Add(request);
-                return true;
-            }
-        }
-
-        private class FolderEnvironment : IEnvironmentProvider
-        {
-            private readonly string _folder;
-
-            public FolderEnvironment(string folder)
-            {
-                _folder = folder;
-            }
-
-            public bool IsFileExists(string path) { return File.Exists(path); }
-            public void DeleteFile(string path) { File.Delete(path); }
-            public string CompinePath(string path1, string path2) { return Path.Combine(path1, path2); }
-            public string GetDatabaseFolder() { return _folder; }
-            public bool CheckInternetConnection() { return true; }
+            WaitFor(() => repository.GetOrders(user.Id).Length == 0);
         }
 
         /// <summary>

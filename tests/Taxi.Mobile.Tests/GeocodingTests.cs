@@ -8,24 +8,18 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Cirrious.CrossCore;
-using Cirrious.CrossCore.Core;
-using Cirrious.CrossCore.Plugins;
 using Cirrious.MvvmCross.Plugins.ResourceLoader;
 using Cirrious.MvvmCross.ViewModels;
-using Cirrious.MvvmCross.Views;
 using Geocoder;
 using Privenex.Common.Abstractions;
 using Privenex.Common.Entities;
-using Privenex.Common.Web;
 using Privenex.Mvx.Common.ViewModels;
-using SQLite.Net.Interop;
-using SQLite.Net.Platform.XamarinAndroid;
 using Taxi.Mobile.Abstractions;
 using Taxi.Mobile.Abstractions.Models;
-using Taxi.Mobile.Abstractions.Models.Messages;
 using Taxi.Mobile.Core.Application;
 using Taxi.Mobile.Core.ViewModels;
 using Xunit;
+using static Taxi.Mobile.Tests.TestApp;
 
 namespace Taxi.Mobile.Tests
 {
@@ -36,8 +30,8 @@ namespace Taxi.Mobile.Tests
     [Collection("App")]
     public class GeocodingTests : IDisposable
     {
-        private readonly string _folder = Directory.CreateTempSubdirectory().FullName;
-        private readonly List<MvxViewModelRequest> _shown = new List<MvxViewModelRequest>();
+        private readonly TempFolder _environment = new TempFolder();
+        private readonly RecordingDispatcher _dispatcher = new RecordingDispatcher();
         private readonly GeocoderServer _geocoder;
 
         public GeocodingTests()
@@ -51,12 +45,8 @@ namespace Taxi.Mobile.Tests
             Environment.SetEnvironmentVariable("TAXI_GEOCODER_URL", "http://127.0.0.1:" + port + "/1.x/");
 
             // What the phone's setup registers around App.Initialize; the dispatch server never answers.
-            Mvx.ClearAll();
-            new MvxPluginBootstrapAction<Cirrious.MvvmCross.Plugins.Messenger.PluginLoader>().Run();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(new Dispatcher(_shown));
+            TestApp.Register(_dispatcher, _environment);
             Mvx.RegisterSingleton<IMvxResourceLoader>(new AssetLoader());
-            Mvx.RegisterSingleton<IEnvironmentProvider>(new FolderEnvironment(_folder));
-            Mvx.RegisterSingleton<ISQLitePlatform>(new SQLitePlatformAndroid());
             Mvx.RegisterSingleton<ITransportService>(new SilentTransport());
             var app = new App();
             app.InitializeText("ru");
@@ -73,12 +63,7 @@ namespace Taxi.Mobile.Tests
             _geocoder.Stop();
             Environment.SetEnvironmentVariable("TAXI_GEOCODER_URL", null);
             Mvx.ClearAll();
-            Directory.Delete(_folder, true);
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            Assert.True(SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10)), "timed out");
+            _environment.Dispose();
         }
 
         private static List<string> Messages(ViewModel viewModel)
@@ -111,7 +96,7 @@ namespace Taxi.Mobile.Tests
 
             select.HouseNumber = "28";
             select.SaveCommand.Execute(null);
-            WaitFor(() => _shown.Any(r => r.ViewModelType == typeof(LocationViewModel)));
+            WaitFor(() => _dispatcher.Requests.Any(r => r.ViewModelType == typeof(LocationViewModel)));
             var from = Mvx.Resolve<IOrderService>().Current.From;
             Assert.Equal(new[] { "Невский проспект", "28", "Санкт-Петербург", "1" }, new[] { from.Name, from.HouseNumber, from.City, from.Entrance });
             Assert.Equal(59.9356, from.Latitude, 3);
@@ -131,7 +116,7 @@ namespace Taxi.Mobile.Tests
             select.SaveCommand.Execute(null);
 
             WaitFor(() => { lock (messages) return messages.Contains("Адрес не найден"); });
-            Assert.Empty(_shown);
+            Assert.Empty(_dispatcher.Requests);
             Assert.Equal(0, from.Latitude);
         }
 
@@ -176,28 +161,6 @@ namespace Taxi.Mobile.Tests
             Assert.Empty(await Task.Run(() => geo.SearchByGeo(59.95, 29.9, ToponymKind.House)));
         }
 
-        private class Dispatcher : IMvxViewDispatcher
-        {
-            private readonly List<MvxViewModelRequest> _shown;
-
-            public Dispatcher(List<MvxViewModelRequest> shown)
-            {
-                _shown = shown;
-            }
-
-            public bool RequestMainThreadAction(Action action)
-            {
-                action();
-                return true;
-            }
-
-            public bool ShowViewModel(MvxViewModelRequest request)
-            {
-                _shown.Add(request);
-                return true;
-            }
-        }
-
         /// <summary>The app's packaged text files, read from 008's Assets folder.</summary>
         private class AssetLoader : IMvxResourceLoader
         {
@@ -208,37 +171,6 @@ namespace Taxi.Mobile.Tests
 
             public bool ResourceExists(string resourcePath) { return File.Exists(Path.Combine(Folder(), resourcePath)); }
             public string GetTextResource(string resourcePath) { return File.ReadAllText(Path.Combine(Folder(), resourcePath)); }
-        }
-
-        private class FolderEnvironment : IEnvironmentProvider
-        {
-            private readonly string _folder;
-
-            public FolderEnvironment(string folder)
-            {
-                _folder = folder;
-            }
-
-            public bool IsFileExists(string path) { return File.Exists(path); }
-            public void DeleteFile(string path) { File.Delete(path); }
-            public string CompinePath(string path1, string path2) { return Path.Combine(path1, path2); }
-            public string GetDatabaseFolder() { return _folder; }
-            public bool CheckInternetConnection() { return true; }
-        }
-
-        private class SilentTransport : ITransportService
-        {
-            public void BeginRegistration(User user, Action<AutenticationCodeInfo> callback) { }
-            public void CompleteRegistration(User user, string code, Action<AuthenticationVerificationInfo> callback) { }
-            public void Authentication(User user, string password, Action<AuthenticationVerificationInfo> callback) { }
-            public void GetAvailableOptions(Action<ServiceOptionsInfo> callback) { }
-            public void CalculateOrder(Order order, Action<OrderCalculationInfo> callback) { }
-            public void GetActiveOrders(Action<ActiveOrdersInfo> callback) { }
-            public void SendOrder(Order order, Action<CreateOrderInfo> callback) { }
-            public void UpdateOrderStatus(Order order, bool fullInfo, Action<OrderStatusInfo> callback) { }
-            public void CancelOrder(Order order, Action<OrderCancellationInfo> callback) { }
-            public void GetData<TResponse>(string url, Action<DownloadHelper.Result<TResponse>> callback) where TResponse : class { }
-            public void GetOrderInfo(string serviceId, Action<OrderDetailsInfo> callback) { }
         }
     }
 }

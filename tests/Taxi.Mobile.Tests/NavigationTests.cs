@@ -1,23 +1,16 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Cirrious.CrossCore;
-using Cirrious.CrossCore.Plugins;
 using Cirrious.MvvmCross.ViewModels;
-using Cirrious.MvvmCross.Views;
 using Newtonsoft.Json;
-using Privenex.Common.Abstractions;
-using Privenex.Common.Web;
 using SQLite.Net.Interop;
-using SQLite.Net.Platform.XamarinAndroid;
 using Taxi.Mobile.Abstractions;
 using Taxi.Mobile.Abstractions.Models;
-using Taxi.Mobile.Abstractions.Models.Messages;
 using Taxi.Mobile.Core.Application;
 using Taxi.Mobile.Core.Repository;
 using Taxi.Mobile.Core.ViewModels;
 using Xunit;
+using static Taxi.Mobile.Tests.TestApp;
 
 namespace Taxi.Mobile.Tests
 {
@@ -28,26 +21,22 @@ namespace Taxi.Mobile.Tests
     [Collection("App")]
     public class NavigationTests : IDisposable
     {
-        private readonly string _folder = Directory.CreateTempSubdirectory().FullName;
+        private readonly TempFolder _environment = new TempFolder();
         private readonly RecordingDispatcher _dispatcher = new RecordingDispatcher();
         private readonly Database _database;
 
         public NavigationTests()
         {
             // What the phone's setup registers before App.Initialize; the server never answers.
-            Mvx.ClearAll();
-            new MvxPluginBootstrapAction<Cirrious.MvvmCross.Plugins.Messenger.PluginLoader>().Run();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(_dispatcher);
-            Mvx.RegisterSingleton<IEnvironmentProvider>(new FolderEnvironment(_folder));
-            Mvx.RegisterSingleton<ISQLitePlatform>(new SQLitePlatformAndroid());
+            TestApp.Register(_dispatcher, _environment);
             Mvx.RegisterSingleton<ITransportService>(new SilentTransport());
-            _database = new Database(Mvx.Resolve<IEnvironmentProvider>(), Mvx.Resolve<ISQLitePlatform>());
+            _database = new Database(_environment, Mvx.Resolve<ISQLitePlatform>());
         }
 
         public void Dispose()
         {
             Mvx.ClearAll();
-            Directory.Delete(_folder, true);
+            _environment.Dispose();
         }
 
         private MvxViewModelRequest StartApp()
@@ -55,11 +44,6 @@ namespace Taxi.Mobile.Tests
             new App().Initialize();
             Mvx.Resolve<IMvxAppStart>().Start();
             return _dispatcher.Requests.Last();
-        }
-
-        private static T Load<T>(MvxViewModelRequest request)
-        {
-            return Assert.IsType<T>(new MvxViewModelLoader().LoadViewModel(request));
         }
 
         private User SignIn()
@@ -102,54 +86,6 @@ namespace Taxi.Mobile.Tests
             Assert.Equal("true", request.ParameterValues["isClass"]);
             Assert.Equal(1, JsonConvert.DeserializeObject<Order>(request.ParameterValues["data"]).EditAddressIndex);
             Assert.Same(location.To, Load<SelectAddressViewModel>(request).SelectedAddress);
-        }
-
-        private class RecordingDispatcher : IMvxViewDispatcher
-        {
-            public readonly List<MvxViewModelRequest> Requests = new List<MvxViewModelRequest>();
-
-            public bool RequestMainThreadAction(Action action)
-            {
-                action();
-                return true;
-            }
-
-            public bool ShowViewModel(MvxViewModelRequest request)
-            {
-                Requests.Add(request);
-                return true;
-            }
-        }
-
-        private class FolderEnvironment : IEnvironmentProvider
-        {
-            private readonly string _folder;
-
-            public FolderEnvironment(string folder)
-            {
-                _folder = folder;
-            }
-
-            public bool IsFileExists(string path) { return File.Exists(path); }
-            public void DeleteFile(string path) { File.Delete(path); }
-            public string CompinePath(string path1, string path2) { return Path.Combine(path1, path2); }
-            public string GetDatabaseFolder() { return _folder; }
-            public bool CheckInternetConnection() { return true; }
-        }
-
-        private class SilentTransport : ITransportService
-        {
-            public void BeginRegistration(User user, Action<AutenticationCodeInfo> callback) { }
-            public void CompleteRegistration(User user, string code, Action<AuthenticationVerificationInfo> callback) { }
-            public void Authentication(User user, string password, Action<AuthenticationVerificationInfo> callback) { }
-            public void GetAvailableOptions(Action<ServiceOptionsInfo> callback) { }
-            public void CalculateOrder(Order order, Action<OrderCalculationInfo> callback) { }
-            public void GetActiveOrders(Action<ActiveOrdersInfo> callback) { }
-            public void SendOrder(Order order, Action<CreateOrderInfo> callback) { }
-            public void UpdateOrderStatus(Order order, bool fullInfo, Action<OrderStatusInfo> callback) { }
-            public void CancelOrder(Order order, Action<OrderCancellationInfo> callback) { }
-            public void GetData<TResponse>(string url, Action<DownloadHelper.Result<TResponse>> callback) where TResponse : class { }
-            public void GetOrderInfo(string serviceId, Action<OrderDetailsInfo> callback) { }
         }
     }
 }

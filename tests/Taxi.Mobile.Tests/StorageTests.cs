@@ -2,14 +2,13 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using Privenex.Common.Abstractions;
 using Privenex.Common.Web;
 using SQLite.Net;
 using SQLite.Net.Platform.XamarinAndroid;
 using Taxi.Mobile.Abstractions.Models;
 using Taxi.Mobile.Core.Repository;
 using Xunit;
+using static Taxi.Mobile.Tests.TestApp;
 
 namespace Taxi.Mobile.Tests
 {
@@ -21,19 +20,7 @@ namespace Taxi.Mobile.Tests
     [Collection("App")]
     public class StorageTests : IDisposable
     {
-        /// <summary>The device's files for Database: a temp folder stands in for the database folder.</summary>
-        private class TempEnvironment : IEnvironmentProvider
-        {
-            public readonly string Folder = Directory.CreateTempSubdirectory("taxi-storage-").FullName;
-
-            public bool IsFileExists(string path) { return File.Exists(path); }
-            public void DeleteFile(string path) { File.Delete(path); }
-            public string CompinePath(string path1, string path2) { return Path.Combine(path1, path2); }
-            public string GetDatabaseFolder() { return Folder; }
-            public bool CheckInternetConnection() { return true; }
-        }
-
-        private readonly TempEnvironment _environment = new TempEnvironment();
+        private readonly TempFolder _environment = new TempFolder();
         private readonly SQLitePlatformAndroid _platform = new SQLitePlatformAndroid();
 
         private string DbFile { get { return Path.Combine(_environment.Folder, "appdata.mdb"); } }
@@ -41,19 +28,14 @@ namespace Taxi.Mobile.Tests
         /// <summary>A new Database as after an app start: the file check runs again.</summary>
         private Database Start()
         {
-            ForgetCheck();
+            ForgetDatabaseCheck();
             return new Database(_environment, _platform);
-        }
-
-        private static void ForgetCheck()
-        {
-            typeof (Database).GetProperty("IsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         public void Dispose()
         {
-            ForgetCheck();
-            Directory.Delete(_environment.Folder, true);
+            ForgetDatabaseCheck();
+            _environment.Dispose();
         }
 
         /// <summary>An order as OrderService.Create builds it from the provider's specs.</summary>
