@@ -282,7 +282,7 @@ namespace Taxi.Mobile.Core.ViewModels
             }
 
             // Navigation to the order list waits until the user dismisses the confirmation.
-            ShowMessage(TextSource.GetText("Message.OrderCreated"), MessageType.Information, () =>
+            ShowMessage(TextSource.GetText("Message.OrderCreated"), MessageType.Information | MessageType.Notification, () =>
             {
                 ShowViewModel<OrdersViewModel>();
             });

@@ -80,9 +80,6 @@ namespace Taxi.Mobile.Droid.Views
                 // plus that title.
                 item.SetTitle(Common.GetText(MenuText + item.TitleFormatted));
             }
-            // The exit item is always removed after localisation, so logout never appears in this
-            // menu.
-            menu.RemoveItem(Resource.Id.optionsmenu_exit);
             return true;
         }
 

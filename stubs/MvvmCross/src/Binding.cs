@@ -169,6 +169,7 @@ namespace Cirrious.MvvmCross.Binding
     {
         private readonly object _root;
         private readonly string[] _names;
+        private readonly bool _listen;
         private readonly List<Action> _unhooks = new List<Action>();
         private object _last;
 
@@ -176,7 +177,7 @@ namespace Cirrious.MvvmCross.Binding
         {
             _root = root;
             _names = string.IsNullOrEmpty(path) || path == "." ? new string[0] : path.Split('.');
-            Walk(listen);
+            _listen = listen;
         }
 
         public event EventHandler Changed;
@@ -191,8 +192,11 @@ namespace Cirrious.MvvmCross.Binding
             get { return LastProperty != null ? LastProperty.PropertyType : typeof(object); }
         }
 
+        /// <summary>Walks the path afresh (inside the binding's try: a getter on the way may throw), then reads it.</summary>
         public object GetValue()
         {
+            Dispose();
+            Walk(_listen);
             if (_names.Length == 0)
                 return _root;
             return LastProperty == null ? null : LastProperty.GetValue(_last);
@@ -236,8 +240,6 @@ namespace Cirrious.MvvmCross.Binding
 
         private void Refresh()
         {
-            Dispose();
-            Walk(true);
             Changed.Raise(this);
         }
 
