@@ -9,10 +9,8 @@ set -euo pipefail
 root="$(cd "$(dirname "$0")" && pwd)"
 art="${ARTIFACTS:-$root/artifacts}"
 
-build() { local out; out=$(dotnet build "$1" --artifacts-path "$art" -nologo 2>&1) || { echo "$out" >&2; exit 1; }; }
 echo "Building..." >&2
-build "$root/Taxi.sln"
-grep -q AndroidHost "$root/Taxi.sln" || build "$root/stubs/AndroidHost/AndroidHost.csproj"
+out=$(dotnet build "$root/Taxi.sln" --artifacts-path "$art" -nologo 2>&1) || { echo "$out" >&2; exit 1; }
 
 free_port() {
     local port

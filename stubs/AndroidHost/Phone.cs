@@ -2,6 +2,7 @@
 // the UI thread's queue, dialogs, the options menu, map gestures, the speech recogniser as a device, the
 // browser) and its screen, shown as text. The console program and the tests drive this same class.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -35,7 +36,7 @@ namespace AndroidHost
         private int pagesShown;
         private Tuple<Activity, int> recognizer;
 
-        /// <summary>The phone with the app of that assembly installed; it becomes Activity.Host and the UI thread.</summary>
+        /// <summary>The phone with the app of that assembly installed: it becomes Activity.Host, and its UI queue the UI thread.</summary>
         public Phone(Assembly app)
         {
             this.app = app;
@@ -57,9 +58,7 @@ namespace AndroidHost
             Application.SynchronizationContext = oldUi;
         }
 
-        #region The system's part
-
-        /// <summary>An intent or finish asked for during a lifecycle call runs after that call, as on a device.</summary>
+        // The system's part. An intent or finish asked for during a lifecycle call runs after that call, as on a device.
         private void Run(Action step)
         {
             system.Enqueue(step);
@@ -144,11 +143,7 @@ namespace AndroidHost
 
         private static ActivityAttribute Attribute(Type type) => (ActivityAttribute)System.Attribute.GetCustomAttribute(type, typeof(ActivityAttribute), false);
 
-        #endregion
-
-        #region UI thread
-
-        /// <summary>Runs the action on the UI thread (this one, with the UI queue as its context), then the work queued meanwhile.</summary>
+        /// <summary>Runs the action on the UI thread (this thread, with the UI queue as its context), then the work posted meanwhile.</summary>
         private void Do(Action action)
         {
             var old = SynchronizationContext.Current;
@@ -156,7 +151,7 @@ namespace AndroidHost
             try
             {
                 action();
-                while (ui.RunOne()) { }
+                while (ui.RunOne(0)) { }
             }
             finally
             {
@@ -164,7 +159,7 @@ namespace AndroidHost
             }
         }
 
-        /// <summary>Runs posted work until the condition holds (true) or the time is up (false).</summary>
+        /// <summary>Runs posted work (server answers, timers) until the condition holds (true) or the time is up (false).</summary>
         public bool WaitFor(Func<bool> condition, double seconds = 10)
         {
             var until = DateTime.UtcNow.AddSeconds(seconds);
@@ -172,19 +167,18 @@ namespace AndroidHost
             Do(() =>
             {
                 while (!(met = condition()) && DateTime.UtcNow < until)
-                    if (!ui.RunOne())
-                        ui.Wait(20);
+                    ui.RunOne(20);
             });
             return met;
         }
 
-        /// <summary>Runs posted work until none has come for quietMs (at most maxSeconds), so server answers reach the screen.</summary>
+        /// <summary>Runs posted work until none has come for quietMs (at most maxSeconds), so answers reach the screen.</summary>
         public void Settle(int quietMs = 300, double maxSeconds = 5)
         {
             var last = DateTime.UtcNow;
             WaitFor(() =>
             {
-                if (ui.RunOne())
+                if (ui.RunOne(20))
                     last = DateTime.UtcNow;
                 return (DateTime.UtcNow - last).TotalMilliseconds >= quietMs;
             }, maxSeconds);
@@ -192,41 +186,22 @@ namespace AndroidHost
 
         private sealed class UiThread : SynchronizationContext
         {
-            private readonly Queue<Tuple<SendOrPostCallback, object>> queue = new Queue<Tuple<SendOrPostCallback, object>>();
+            private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
 
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                lock (queue)
-                {
-                    queue.Enqueue(Tuple.Create(d, state));
-                    Monitor.PulseAll(queue);
-                }
-            }
+            public override void Post(SendOrPostCallback d, object state) => queue.Add(() => d(state));
 
-            public bool RunOne()
+            /// <summary>Runs one piece of posted work, waiting up to ms for it; false when none came.</summary>
+            public bool RunOne(int ms)
             {
-                Tuple<SendOrPostCallback, object> work;
-                lock (queue)
-                {
-                    if (queue.Count == 0)
-                        return false;
-                    work = queue.Dequeue();
-                }
-                work.Item1(work.Item2);
+                Action work;
+                if (!queue.TryTake(out work, ms))
+                    return false;
+                work();
                 return true;
-            }
-
-            public void Wait(int ms)
-            {
-                lock (queue)
-                    if (queue.Count == 0)
-                        Monitor.Wait(queue, ms);
             }
         }
 
-        #endregion
-
-        #region What the user does
+        // What the user does.
 
         /// <summary>Starts the app's MainLauncher activity, as the launcher does.</summary>
         public void Launch() => Do(() => StartActivity(Application.Context, new Intent(Application.Context,
@@ -241,7 +216,7 @@ namespace AndroidHost
             StartActivity(Application.Context, new Intent(Application.Context, type).AddFlags(ActivityFlags.NewTask), -1);
         });
 
-        /// <summary>Taps a view by name (see Screen) or by its visible text; a list row is tapped by the start of one of its texts.</summary>
+        /// <summary>Taps a view by name (see Screen) or by its text; a list row is tapped by the start of one of its texts.</summary>
         public void Tap(string nameOrText) => Do(() =>
         {
             var view = Find(nameOrText);
@@ -278,48 +253,39 @@ namespace AndroidHost
         public void PickItem(string listName, int index) => Do(() =>
         {
             var list = Find(listName) as AdapterView ?? throw new ArgumentException("No list " + listName);
-            var row = list.GetChildAt(index) ?? throw new ArgumentException(listName + " has no item " + index);
-            list.PerformItemClick(row, index, index);
+            list.PerformItemClick(list.GetChildAt(index) ?? throw new ArgumentException(listName + " has no item " + index), index, index);
         });
 
         /// <summary>The options menu's item titles.</summary>
-        public IList<string> Menu()
-        {
-            var menu = new SimpleMenu();
-            if (Top == null || !Top.OnCreateOptionsMenu(menu))
-                return new string[0];
-            return Enumerable.Range(0, menu.Size()).Select(i => menu.GetItem(i).TitleFormatted.ToString()).ToList();
-        }
+        public IList<string> Menu() => MenuItems().Select(i => i.TitleFormatted.ToString()).ToList();
 
-        public void ChooseMenu(string title) => Do(() =>
+        public void ChooseMenu(string title) => Do(() => Top.OnOptionsItemSelected(
+            MenuItems().FirstOrDefault(i => Same(i.TitleFormatted.ToString(), title)) ?? throw new ArgumentException("No menu item " + title)));
+
+        private IEnumerable<IMenuItem> MenuItems()
         {
             var menu = new SimpleMenu();
-            Top.OnCreateOptionsMenu(menu);
-            var item = Enumerable.Range(0, menu.Size()).Select(menu.GetItem).FirstOrDefault(i => Same(i.TitleFormatted.ToString(), title))
-                ?? throw new ArgumentException("No menu item " + title);
-            Top.OnOptionsItemSelected(item);
-        });
+            return Top != null && Top.OnCreateOptionsMenu(menu) ? Enumerable.Range(0, menu.Size()).Select(menu.GetItem) : new IMenuItem[0];
+        }
 
         /// <summary>The action bar's up button.</summary>
         public void Up() => Do(() => Top.OnOptionsItemSelected(new SimpleMenuItem(Android.Resource.Id.Home, "")));
 
-        /// <summary>The dialog the user answers: the newest that is not a wait dialog.</summary>
-        private AlertDialog Answering<T>() where T : AlertDialog =>
+        public void PressOk() => Do(() => Answering<AlertDialog>().PressButton(AlertDialog.ButtonPositive));
+        public void ChooseItem(int index) => Do(() => Answering<AlertDialog>().ChooseItem(index));
+        public void PickDate(DateTime date) => Do(() => Answering<DatePickerDialog>().PickDate(date));
+        public void PickTime(int hour, int minute) => Do(() => Answering<TimePickerDialog>().PickTime(hour, minute));
+
+        /// <summary>The dialog the user answers: the newest on screen that is not a wait dialog.</summary>
+        private T Answering<T>() where T : AlertDialog =>
             Dialogs().OfType<AlertDialog>().LastOrDefault(d => !(d is ProgressDialog)) as T ?? throw new InvalidOperationException("No such dialog open");
 
         /// <summary>The dialogs on screen: those of the top activity (another's show when it is on top again).</summary>
-        private IEnumerable<Dialog> Dialogs() => Android.App.Dialog.Showing.Where(d => d.Context == Top || !(d.Context is Activity));
-
-        public void PressOk() => Do(() => Answering<AlertDialog>().PressButton(AlertDialog.ButtonPositive));
-        public void ChooseItem(int index) => Do(() => Answering<AlertDialog>().ChooseItem(index));
-        public void PickDate(DateTime date) => Do(() => ((DatePickerDialog)Answering<DatePickerDialog>()).PickDate(date));
-        public void PickTime(int hour, int minute) => Do(() => ((TimePickerDialog)Answering<TimePickerDialog>()).PickTime(hour, minute));
+        private IEnumerable<Dialog> Dialogs() => Dialog.Showing.Where(d => d.Context == Top || !(d.Context is Activity));
 
         public void LongPressMap(double latitude, double longitude) => Do(() =>
-        {
-            var map = Entries().Select(e => e.Item2).OfType<MapView>().FirstOrDefault() ?? throw new InvalidOperationException("No map on screen");
-            map.Map.RaiseMapLongClick(new LatLng(latitude, longitude));
-        });
+            (Entries().Select(e => e.Item2).OfType<MapView>().FirstOrDefault() ?? throw new InvalidOperationException("No map on screen"))
+                .Map.RaiseMapLongClick(new LatLng(latitude, longitude)));
 
         /// <summary>The recogniser hears the text: the activity that started it gets the result, then resumes.</summary>
         public void Speak(string text) => Answer(Result.Ok, new Intent().PutExtra(RecognizerActivity.ExtraResult, text));
@@ -334,7 +300,7 @@ namespace AndroidHost
             pending.Item1.PerformResume();
         });
 
-        /// <summary>Back closes an open dialog, then the recogniser, else the activity handles it.</summary>
+        /// <summary>Back closes an open dialog, else the listening recogniser, else the activity handles it.</summary>
         public void Back()
         {
             var dialog = Dialogs().LastOrDefault(d => d.Cancelable && !(d is ProgressDialog));
@@ -346,21 +312,18 @@ namespace AndroidHost
                 Do(Top.OnBackPressed);
         }
 
-        #endregion
-
-        #region The screen
+        // The screen.
 
         /// <summary>
-        /// The top activity as text: its title, then each visible view with its name (its id's name, else
-        /// its type and number, "list" for lists) and its text and state, list rows, map markers; then
-        /// open dialogs, the listening recogniser and the pages the browser was asked to open since the last look.
+        /// The top activity as text: its title, then each visible view with its name (its id's name, else its
+        /// type and number, "list" for lists) and its text and state, list rows, map markers; then its open
+        /// dialogs, the listening recogniser and the pages the browser was asked to open since the last look.
         /// </summary>
         public string Screen()
         {
             var text = new StringBuilder();
-            var top = Top;
-            var bar = (top as ActionBarActivity)?.SupportActionBar;
-            text.AppendLine(top == null ? "(the app is closed)" : "== " + top.GetType().Name + ": " + (bar?.Title ?? top.Title) + (bar?.DisplayHomeAsUpEnabled == true ? "  (up)" : ""));
+            var bar = (Top as ActionBarActivity)?.SupportActionBar;
+            text.AppendLine(Top == null ? "(the app is closed)" : "== " + Top.GetType().Name + ": " + (bar?.Title ?? Top.Title) + (bar?.DisplayHomeAsUpEnabled == true ? "  (up)" : ""));
             foreach (var entry in Entries().Where(e => e.Item3))
             {
                 var line = Describe(entry.Item2);
@@ -386,15 +349,14 @@ namespace AndroidHost
                 return rows.All(r => r.Length <= 4) ? "[" + string.Join(" ", rows) + "]"
                     : "(" + rows.Count + " items)" + string.Concat(rows.Select((r, i) => "\n    " + i + ": " + r));
             }
-            var mapView = view as MapView;
-            if (mapView != null)
-                return "[map]" + string.Concat(mapView.Map.Markers.Select(m => "\n    marker " + string.Join(" ", new[] { Name(m.Icon?.ResourceId ?? 0), m.Title, m.Snippet }.Where(t => !string.IsNullOrEmpty(t)))
+            if (view is MapView)
+                return "[map]" + string.Concat(((MapView)view).Map.Markers.Select(m => "\n    marker "
+                    + string.Join(" ", new[] { Name(m.Icon?.ResourceId ?? 0), m.Title, m.Snippet }.Where(t => !string.IsNullOrEmpty(t)))
                     + string.Format(CultureInfo.InvariantCulture, " at {0:0.0000},{1:0.0000}", m.Position.Latitude, m.Position.Longitude) + (m.IsInfoWindowShown ? " (info shown)" : "")));
             if (view is ViewGroup)
                 return null;
-            var check = view as CompoundButton;
-            if (check != null)
-                return (check.Checked ? "[x] " : "[ ] ") + check.Text;
+            if (view is CompoundButton)
+                return (((CompoundButton)view).Checked ? "[x] " : "[ ] ") + ((CompoundButton)view).Text;
             if (view is EditText)
                 return "= \"" + ((EditText)view).Text + "\"" + (view.IsFocused ? " (focus)" : "");
             if (view is Button)
@@ -410,8 +372,7 @@ namespace AndroidHost
         {
             var alert = dialog as AlertDialog;
             var text = "[" + dialog.GetType().Name + "] " + dialog.Title + (alert?.Message == null ? "" : ": " + alert.Message);
-            if (alert?.Items != null)
-                text += string.Concat(alert.Items.Select((item, i) => "\n    item " + i + ": " + item));
+            text += string.Concat((alert?.Items ?? new string[0]).Select((item, i) => "\n    item " + i + ": " + item));
             if (alert != null && alert.Buttons.Count > 0)
                 text += "\n    buttons: " + string.Join(", ", alert.Buttons.Values);
             if (dialog is DatePickerDialog)
@@ -441,7 +402,7 @@ namespace AndroidHost
             return string.IsNullOrEmpty(text) ? new string[0] : new[] { text };
         }
 
-        /// <summary>The top screen's views in layout order with their names and whether they are visible; lists' rows and the map's own views are not walked.</summary>
+        /// <summary>The top screen's views in layout order: name, view, visible. Lists' rows and the map's own views are not walked.</summary>
         private List<Tuple<string, View, bool>> Entries()
         {
             var result = new List<Tuple<string, View, bool>>();
@@ -449,8 +410,6 @@ namespace AndroidHost
             Action<View, bool> walk = null;
             walk = (view, visible) =>
             {
-                if (view == null)
-                    return;
                 var kind = view is AdapterView ? "list" : view.GetType().Name;
                 var name = view.Id != -1 ? Name(view.Id) : null;
                 if (name == null)
@@ -465,7 +424,8 @@ namespace AndroidHost
                     for (var i = 0; i < group.ChildCount; i++)
                         walk(group.GetChildAt(i), visible);
             };
-            walk(Top?.ContentView, true);
+            if (Top?.ContentView != null)
+                walk(Top.ContentView, true);
             return result;
         }
 
@@ -479,7 +439,5 @@ namespace AndroidHost
         /// <summary>The rows of the visible lists: list, position, row view.</summary>
         private IEnumerable<Tuple<AdapterView, int, View>> Rows() => Entries().Where(e => e.Item3 && e.Item2 is AdapterView).Select(e => (AdapterView)e.Item2)
             .SelectMany(l => Enumerable.Range(0, l.ChildCount).Select(i => Tuple.Create(l, i, l.GetChildAt(i))));
-
-        #endregion
     }
 }

@@ -122,6 +122,8 @@ namespace Geocoder
 				};
 			}
 			var bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(body, Json));
+			// A pooled keep-alive connection was at times reset as the client reused it: one connection per request.
+			context.Response.KeepAlive = false;
 			context.Response.ContentType = "application/json; charset=utf-8";
 			context.Response.ContentLength64 = bytes.Length;
 			context.Response.OutputStream.Write(bytes, 0, bytes.Length);

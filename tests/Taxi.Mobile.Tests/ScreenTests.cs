@@ -73,7 +73,7 @@ namespace Taxi.Mobile.Tests
     /// stand-in servers, with the phone's files in a fresh folder.
     /// </summary>
     [Collection("App")]
-    public partial class ScreenTests : IClassFixture<ScreenServers>, IDisposable
+    public class ScreenTests : IClassFixture<ScreenServers>, IDisposable
     {
         private static int _phones;
         private readonly ScreenServers _servers;
@@ -133,10 +133,7 @@ namespace Taxi.Mobile.Tests
             _phone.Launch();
         }
 
-        /// <summary>
-        /// Switches the phone off once the answers on their way have come: every live login and registration
-        /// screen model stores the user and navigates on a verification, and would else do it on the next phone.
-        /// </summary>
+        /// <summary>Switches the phone off once the work on its way has run, so none of it lands on the next phone.</summary>
         private void Stop()
         {
             if (_phone == null)
@@ -148,7 +145,7 @@ namespace Taxi.Mobile.Tests
 
         private void See(string text, double seconds = 10)
         {
-            Assert.True(_phone.WaitFor(() => _phone.Screen().Contains(text), seconds), "no " + text + " on\n" + _phone.Screen() + string.Join(",", _phone.Activities.Select(x => x.GetType().Name)) + "\n" + _servers.Log);
+            Assert.True(_phone.WaitFor(() => _phone.Screen().Contains(text), seconds), "no " + text + " on\n" + _phone.Screen());
         }
 
         /// <summary>Taps the button once it is enabled.</summary>
@@ -381,6 +378,7 @@ namespace Taxi.Mobile.Tests
             See("LoginView");
 
             Start();
+            See("== LoginView");
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Taxi.Mobile.Core.ViewModels
 
             OrderService = orderService;
 
-            _fareFoundToken = Messenger.Subscribe<OrderCalculationInfo>(HandleFareFound);
+            _fareFoundToken = Messenger.SubscribeOnMainThread<OrderCalculationInfo>(HandleFareFound);
             _orderCreationToken = Messenger.Subscribe<CreateOrderInfo>(HandleOrderCreation);
         }
 
