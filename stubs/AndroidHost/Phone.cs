@@ -390,7 +390,7 @@ namespace AndroidHost
 
         private static bool Same(string a, string b) => string.Equals((a ?? "").Trim(), b.Trim(), StringComparison.CurrentCultureIgnoreCase);
 
-        /// <summary>The visible texts of a view and its children.</summary>
+        /// <summary>The visible texts of a view and its children; a check box shows its state, as Describe does.</summary>
         private static IEnumerable<string> Texts(View view)
         {
             if (view == null || view.Visibility != ViewStates.Visible)
@@ -398,6 +398,8 @@ namespace AndroidHost
             var group = view as ViewGroup;
             if (group != null)
                 return Enumerable.Range(0, group.ChildCount).SelectMany(i => Texts(group.GetChildAt(i)));
+            if (view is CompoundButton)
+                return new[] { Describe(view).Trim() };
             var text = (view as TextView)?.Text;
             return string.IsNullOrEmpty(text) ? new string[0] : new[] { text };
         }

@@ -301,6 +301,9 @@ namespace Taxi.Mobile.Tests
 
             Tap("Дополнительно", "OrderOptionsView");
             _phone.Tap("Детское кресло");
+            See("[x] | Детское кресло");
+            Tap("Готово", "TextView14 \"340\"");
+            Tap("Дополнительно", "[x] | Детское кресло");
             Tap("Готово", "TextView14 \"340\"");
             Tap("TextView7", "OrderDateTimeView");
             _phone.Tap("Ко времени");
