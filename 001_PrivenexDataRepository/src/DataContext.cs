@@ -38,6 +38,12 @@ namespace Privenex.DataRepository
                 throw new ArgumentNullException("entity");
             }
 
+            // A link back to an entity that a call further up is saving is left to that call.
+            if (!_saving.Add(entity))
+            {
+                return 0;
+            }
+
             var pkInfo = entity.GetKeyProperty();
             var properties = GetChild(entity.GetType()).ToArray();
 
@@ -107,6 +113,7 @@ namespace Privenex.DataRepository
                 }
             });
 
+            _saving.Remove(entity);
             return retval;
         }
 
@@ -140,6 +147,16 @@ namespace Privenex.DataRepository
         {
             return items.Select(LoadEntity).ToArray();
         }
+
+        /// <summary>
+        /// Entities that InsertOrReplace calls further up the stack are saving.
+        /// </summary>
+        private readonly HashSet<object> _saving = new HashSet<object>(ReferenceEqualityComparer.Instance);
+
+        /// <summary>
+        /// Rows that LoadEntity calls further up the stack are loading, by type and key.
+        /// </summary>
+        private readonly Dictionary<Tuple<Type, object>, object> _loading = new Dictionary<Tuple<Type, object>, object>();
 
         private class PropertyWithAttributeInfo
         {
@@ -202,6 +219,15 @@ namespace Privenex.DataRepository
             var pkName = pk == null ? string.Empty : pk.Name;
 
             var entityType = entity.GetType();
+            // A link back to a row that a call further up is loading gets that call's instance.
+            var loadingKey = Tuple.Create(entityType, pkValue);
+            object loading;
+            if (pkValue != null && _loading.TryGetValue(loadingKey, out loading))
+            {
+                return (T) loading;
+            }
+
+            _loading[loadingKey] = entity;
             foreach (var item in keys)
             {
                 var fk = item.GetCustomAttribute<ForeignKeyAttribute>();
@@ -248,9 +274,9 @@ namespace Privenex.DataRepository
                 var fieldName = foreignField != null ? g.GetKeyProperty().Name : fk.ForeignFieldName;
 
                 var intrInfoTypes = item.PropertyType.GetInterfaces();
-                // Arrays and IList types receive every matching row; any other type receives only
-                // the first match or null.
-                if (item.PropertyType.IsArray || intrInfoTypes.Contains(typeof (IList)))
+                // Arrays and collection types receive every matching row; any other type receives
+                // only the first match or null.
+                if (item.PropertyType.IsArray || intrInfoTypes.Contains(typeof (IEnumerable)))
                 {
                     var result =
                         Query(tableMap,
@@ -265,9 +291,12 @@ namespace Privenex.DataRepository
                     }
                     else
                     {
-                        // A collection type must have a parameterless constructor and implement
+                        // A collection interface gets a List of the element type; any other
+                        // collection type must have a parameterless constructor and implement
                         // IList, or the exception below is thrown.
-                        collection = Activator.CreateInstance(item.PropertyType) as IList;
+                        collection = Activator.CreateInstance(item.PropertyType.IsInterface
+                            ? typeof (List<>).MakeGenericType(g)
+                            : item.PropertyType) as IList;
                     }
 
                     if (array == null && collection == null)
@@ -300,6 +329,7 @@ namespace Privenex.DataRepository
                 }
             }
 
+            _loading.Remove(loadingKey);
             return entity;
         }
 
@@ -328,12 +358,12 @@ namespace Privenex.DataRepository
             {
                 var value = item.Property.GetValue(entity, null);
                 var collection = value as IEnumerable;
-                if (collection == null)
+                if (collection == null && value != null)
                 {
-                    // A null link value is passed on to the base Delete unchanged.
+                    // A null link value has nothing to delete.
                     base.Delete(value);
                 }
-                else
+                else if (collection != null)
                 {
                     foreach (var ivalue in collection)
                     {
@@ -356,11 +386,11 @@ namespace Privenex.DataRepository
             {
                 var value = item.Property.GetValue(entity, null);
                 var collection = value as IEnumerable;
-                if (collection == null)
+                if (collection == null && value != null)
                 {
                     base.Delete(value);
                 }
-                else
+                else if (collection != null)
                 {
                     foreach (var ivalue in collection)
                     {
@@ -408,7 +438,8 @@ namespace Privenex.DataRepository
             var retval = base.DeleteAll<T>();
 
             var otherEntities = properties.Select(x => new {Attribute = x.GetCustomAttribute<ForeignKeyAttribute>(), Property = x})
-                .Where(x => entityType.GetProperty(x.Attribute.ForeignFieldName) == null);
+                .Where(x => entityType.GetProperty(x.Attribute.ForeignFieldName) == null ||
+                            x.Attribute.ForeignFieldName == pkName);
 
             foreach (var item in otherEntities)
             {

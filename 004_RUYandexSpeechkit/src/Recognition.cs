@@ -64,13 +64,6 @@ namespace RU.Yandex.Speechkit
 					global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle,
 						"([Lru/yandex/speechkit/RecognitionHypothesis;Z)V",
 						new JValue (native_p0), new JValue (p1));
-					// After construction the Java array is copied back into p0 so changes made by
-					// Java are seen, then the local reference is freed; a null p0 has no array to
-					// copy or free.
-					if (p0 != null) {
-						global::Android.Runtime.JNIEnv.CopyArray (native_p0, p0);
-						global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
-					}
 					return;
 				}
 				// The constructor method ID is looked up once and cached in the static field.
@@ -80,11 +73,14 @@ namespace RU.Yandex.Speechkit
 						global::Android.Runtime.JNIEnv.StartCreateInstance (class_ref, id_ctor_arrayLru_yandex_speechkit_RecognitionHypothesis_Z, new JValue (native_p0), new JValue (p1)),
 						JniHandleOwnership.TransferLocalRef);
 				JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_arrayLru_yandex_speechkit_RecognitionHypothesis_Z, new JValue (native_p0), new JValue (p1));
+			} finally {
+				// After construction, or when it fails, the Java array is copied back into p0 so
+				// changes made by Java are seen, then the local reference is freed; a null p0 has
+				// no array to copy or free.
 				if (p0 != null) {
 					global::Android.Runtime.JNIEnv.CopyArray (native_p0, p0);
 					global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
 				}
-			} finally {
 			}
 		}
 

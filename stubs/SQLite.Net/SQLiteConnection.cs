@@ -155,12 +155,12 @@ namespace SQLite.Net
                            string.Join(", ", values) + ")", map.Columns.Select(x => x.GetValue(obj, null)).ToArray());
         }
 
-        /// <summary>Deletes the row with the object's primary key; a null object deletes nothing.</summary>
+        /// <summary>Deletes the row with the object's primary key; a null object is refused.</summary>
         public int Delete(object objectToDelete)
         {
             if (objectToDelete == null)
             {
-                return 0;
+                throw new ArgumentNullException("objectToDelete");
             }
 
             var map = GetMapping(objectToDelete.GetType());

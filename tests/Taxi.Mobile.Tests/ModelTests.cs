@@ -26,9 +26,11 @@ namespace Taxi.Mobile.Tests
         [Fact]
         public void ChangingFromRaisesFromAndAddressOnTheOrder()
         {
+            // A binding may read To before From: they are still two addresses.
             var order = new Order();
-            var from = order.From;
             var to = order.To;
+            var from = order.From;
+            Assert.NotSame(from, to);
             var raised = new List<string>();
             order.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
 

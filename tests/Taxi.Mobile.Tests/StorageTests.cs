@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using Privenex.Common.Web;
+using Privenex.DataRepository;
 using SQLite.Net;
+using SQLite.Net.Attributes;
 using SQLite.Net.Platform.XamarinAndroid;
 using Taxi.Mobile.Abstractions.Models;
 using Taxi.Mobile.Core.Repository;
@@ -112,6 +115,62 @@ namespace Taxi.Mobile.Tests
             loaded = db.GetOrders(owner).Single();
             Assert.Empty(loaded.Addresses);
             Assert.Empty(loaded.Options);
+
+            // Emptying the orders' table empties the tables of their links too.
+            db.InsertOrReplace(order);
+            using (var context = new DataContext(_platform, DbFile))
+            {
+                context.DeleteAll<Order>();
+                Assert.Empty(context.Table<Privenex.Common.Entities.Address>());
+                Assert.Empty(context.Table<Option>());
+            }
+        }
+
+        /// <summary>A type whose rows link both ways with Child, its links declared as an interface and a single record.</summary>
+        public class Parent
+        {
+            [PrimaryKey]
+            public Guid Id { get; set; }
+
+            [Ignore]
+            [ForeignKey("ParentId")]
+            public IList<Child> Children { get; set; }
+        }
+
+        public class Child
+        {
+            [PrimaryKey]
+            public Guid Id { get; set; }
+            public Guid ParentId { get; set; }
+
+            [Ignore]
+            [ForeignKey("ParentId")]
+            public Parent Parent { get; set; }
+        }
+
+        [Fact]
+        public void DataContext_SavesLoadsAndDeletesLinksBothWays_AndSkipsNullLinks()
+        {
+            using (var context = new DataContext(_platform, DbFile))
+            {
+                context.CreateTable<Parent>();
+                context.CreateTable<Child>();
+                var parent = new Parent {Id = Guid.NewGuid(), Children = new List<Child> {new Child {Id = Guid.NewGuid()}}};
+                parent.Children[0].Parent = parent;
+                context.InsertOrReplace(parent);
+                context.InsertOrReplace(parent);
+
+                var loaded = context.Find<Parent>(parent.Id);
+                Assert.Same(loaded, Assert.Single(loaded.Children).Parent);
+
+                // A child whose parent row is gone loads a null link, and is replaced and deleted.
+                context.Delete(new Parent {Id = parent.Id});
+                var orphan = context.Find<Child>(parent.Children[0].Id);
+                Assert.Null(orphan.Parent);
+                context.InsertOrReplace(orphan);
+                context.Delete(orphan);
+                Assert.Empty(context.Table<Child>());
+            }
         }
 
         [Fact]

@@ -103,9 +103,9 @@ namespace Taxi.Mobile.Abstractions.Models
         {
             get
             {
-                // Reading To with fewer than two addresses appends a default, for example one
-                // address becomes From plus a new To.
-                if (Addresses.Count < 2)
+                // Reading To with fewer than two addresses appends defaults until there are two,
+                // for example one address becomes From plus a new To.
+                while (Addresses.Count < 2)
                     Addresses.Add(TaxiAddress.Create());
                 return Addresses.Last();
             }
