@@ -129,6 +129,11 @@ namespace Taxi.Mobile.Tests
             Assert.Equal("+79001112233", user.Phone);
             Assert.Equal("Анна", user.Name);
             Assert.True(user.IsAuthenicated);
+
+            // Checked again as typed, the phone finds its stored user, so signing out signs it out.
+            Assert.True(Published<AuthenticationVerificationInfo>(() => registration.CheckCodeCommand.Execute(null)).IsSuccessful);
+            Mvx.Resolve<IAuthenticationService>().Logout();
+            Assert.False(Mvx.Resolve<IUserService>().GetCurrentUser().IsAuthenicated);
         }
 
         [Fact]
@@ -239,6 +244,28 @@ namespace Taxi.Mobile.Tests
 
             Assert.Equal("99999", Assert.Single(orders.Orders).ServiceId);
             WaitFor(() => repository.GetOrders(user.Id).Length == 0);
+        }
+
+        [Fact]
+        public void OrdersTheServerAnswersWithAreListedAndPolledByOneLoop()
+        {
+            StartApp();
+            SignIn("+79006667788");
+            for (var i = 0; i < 2; i++)
+            {
+                var sent = new TaskCompletionSource<CreateOrderInfo>();
+                Mvx.Resolve<ITransportService>().SendOrder(NewOrder(), x => sent.SetResult(x));
+                Assert.True(sent.Task.Wait(TimeSpan.FromSeconds(10)) && sent.Task.Result.IsSuccessful);
+            }
+
+            var orders = Load<OrdersViewModel>(new MvxViewModelRequest(typeof(OrdersViewModel), null));
+            WaitFor(() => orders.Orders.Count == 2);
+
+            // One request on loading, then one every 10 s however many orders the answer added.
+            Func<int> requests = () => Regex.Matches(_log.ToString(), @"active_order \+79006667788").Count;
+            WaitFor(() => requests() > 1, 15);
+            System.Threading.Thread.Sleep(1000);
+            Assert.Equal(2, requests());
         }
 
         /// <summary>

@@ -250,6 +250,10 @@ namespace Taxi.Mobile.Tests
             var phone = Register();
             NewPhone();
             See("LoginView");
+            // Registration opened and left: the login screen still takes the server's answer.
+            Tap("Регистрация", "WelcomeView");
+            _phone.Back();
+            See("== LoginView");
 
             _phone.Type("LoginView_Phone", phone);
             _phone.Type("LoginView_Password", "1");
@@ -289,6 +293,10 @@ namespace Taxi.Mobile.Tests
 
             See("TextView2 \"Невский проспект 28, подъезд 3\"");
             Assert.Contains("marker pin_A Невский проспект 28, подъезд 3 at 59.9356,30.3257", _phone.Screen());
+            // The check's progress message is gone from the address screen left behind.
+            _phone.Back();
+            See("== SelectAddressView");
+            Assert.DoesNotContain("message_text", _phone.Screen());
         }
 
         [Fact]
@@ -358,9 +366,14 @@ namespace Taxi.Mobile.Tests
             _phone.Open("AlarmView");
             See("== AlarmAgreementView");
             Assert.Contains("Button <Продолжить> (disabled)", _phone.Screen());
+            // Left without accepting, no alarm screen stays behind; accepted, neither screen piles up.
+            _phone.Back();
+            Assert.IsType<LoginView>(Assert.Single(_phone.Activities));
+            _phone.Open("AlarmView");
 
             _phone.Tap("Я принимаю условия");
             Tap("Продолжить", "== AlarmView");
+            Assert.Equal(new[] { typeof(LoginView), typeof(AlarmView) }, _phone.Activities.Select(x => x.GetType()));
 
             _phone.Open("AlarmView");
             Assert.IsType<AlarmView>(_phone.Top);

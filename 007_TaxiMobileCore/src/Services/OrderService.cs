@@ -55,6 +55,7 @@ namespace Taxi.Mobile.Core.Services
 		private ObservableCollection<Order> _orders;
 		private Provider _provider;
 		private List<string> UpdatingOrders = new List<string>();
+		private int _watching;
 		#endregion
 
 		public OrderService(IMvxMessenger messanger, ITransportService transportService, IRepository repository,
@@ -333,12 +334,12 @@ namespace Taxi.Mobile.Core.Services
 		}
 
 		/// <summary>
-		/// Each call while orders are active schedules another poll after 10 seconds, so the loop
-		/// keeps itself running.
+		/// A call while orders are active and no poll is waiting schedules one after 10 seconds; its
+		/// answer calls this again, so the one loop keeps itself running.
 		/// </summary>
 		private void TryToStartWatch()
 		{
-			if (GetCountOfActiveOrders() > 0)
+			if (GetCountOfActiveOrders() > 0 && Interlocked.Exchange(ref _watching, 1) == 0)
 			{
 				Task.Factory.StartNew(() =>
 				{
@@ -346,6 +347,7 @@ namespace Taxi.Mobile.Core.Services
 					// Waits on an event that is never set, which makes this a 10-second delay on a
 					// worker thread.
 					wait.WaitOne(TimeSpan.FromSeconds(10));
+					Interlocked.Exchange(ref _watching, 0);
 					TransportService.GetActiveOrders(HandleActiveOrdersInfo);
 				});
 			}

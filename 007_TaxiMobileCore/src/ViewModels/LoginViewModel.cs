@@ -17,7 +17,7 @@ namespace Taxi.Mobile.Core.ViewModels
     public class LoginViewModel : TaxiViewModel<User>
     {
         private const string MessageCheckCode = "Message.CheckCode";
-        private readonly MvxSubscriptionToken _verificationSubscriptionToken;
+        private MvxSubscriptionToken _verificationSubscriptionToken;
 
         private string _phone;
         private string _code;
@@ -32,7 +32,7 @@ namespace Taxi.Mobile.Core.ViewModels
         {
             // The subscription is kept for the life of the view model so the asynchronous
             // verification reply reaches it; the token is needed to unsubscribe when leaving for
-            // registration.
+            // registration, and OnActivated subscribes again on return.
             _verificationSubscriptionToken = Messenger.Subscribe<AuthenticationVerificationInfo>(HandleAuthenticationVerificationInfo);
             NavigationService = navigationService;
         }
@@ -98,7 +98,16 @@ namespace Taxi.Mobile.Core.ViewModels
             // Stops listening before leaving, so a late verification reply cannot switch the
             // active user or navigate away from the registration flow.
             Messenger.Unsubscribe<AuthenticationVerificationInfo>(_verificationSubscriptionToken);
+            _verificationSubscriptionToken = null;
             ShowViewModel<WelcomeViewModel>();
+        }
+
+        public override void OnActivated()
+        {
+            base.OnActivated();
+
+            if (_verificationSubscriptionToken == null)
+                _verificationSubscriptionToken = Messenger.Subscribe<AuthenticationVerificationInfo>(HandleAuthenticationVerificationInfo);
         }
 
         private void HandleAuthenticationVerificationInfo(AuthenticationVerificationInfo message)

@@ -460,6 +460,7 @@ namespace Taxi.Mobile.Core.ViewModels
             // A single locality result is accepted even when the name differs.
             if (address != null || (result.Length == 1 && result[0].Type == AddressType.Locality))
             {
+                HideProgressMessage();
                 FinishEditing(address ?? result[0]);
                 return;
             }

@@ -45,9 +45,9 @@ namespace Taxi.Mobile.Core.Services.Authentication
 
 		public void SetActiveUser(User user)
 		{
-			// The lookup uses the phone as given, while the stored phone is digits and '+' only,
-			// so a formatted number finds no match and a new user is made.
-			User current = Repository.GetUserByPhoneNumber(user.Phone);
+			// The lookup uses the phone as stored, digits and '+' only, so a formatted number finds
+			// its user.
+			User current = Repository.GetUserByPhoneNumber(Regex.Replace(user.Phone, @"[^\d\+]", string.Empty));
 
 			if (current == null)
 			{

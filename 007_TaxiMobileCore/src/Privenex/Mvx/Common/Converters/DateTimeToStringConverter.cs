@@ -15,8 +15,8 @@ namespace Privenex.Mvx.Common.Converters
 	{
 		protected override object Convert (DateTime? value, Type targetType, object parameter, CultureInfo culture)
 		{
-			// The parameter is cast to bool, so it must be a boolean.
-			if(!value.HasValue || (bool) parameter)
+			// A missing or non-boolean parameter counts as false.
+			if(!value.HasValue || (parameter is bool && (bool) parameter))
 			{
 				return TextSource.Common.GetText("Now");
 			}
