@@ -9,14 +9,14 @@ using Privenex.Common.Extensions;
 namespace Taxi.Mobile.Core.Converters
 {
 	/// <summary>
-	/// Formats a phone number after stripping everything but digits.
+	/// Formats a phone number after stripping everything but digits and '+'.
 	/// </summary>
 	public class PhoneNumberConverter : MvxValueConverter<string, string>
 	{
 		protected override string Convert (string value, Type targetType, object parameter, CultureInfo culture)
 		{
-			// Every non-digit character is removed here, including spaces, dashes and brackets.
-			string result = Regex.Replace (value, @"\D", string.Empty);			
+			// Every character but digits and '+' is removed here, including spaces, dashes and brackets.
+			string result = Regex.Replace (value, @"[^\d\+]", string.Empty);			
 
 			var len = result.Length;
 			// Up to three digits come back unchanged.

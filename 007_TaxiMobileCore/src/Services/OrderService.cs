@@ -254,6 +254,7 @@ namespace Taxi.Mobile.Core.Services
 				}
 
 				Repository.InsertOrReplace(oldOrder);
+				oldOrder.IsUpdating = false;
 			}
 
 			order.IsUpdating = false;
@@ -347,6 +348,7 @@ namespace Taxi.Mobile.Core.Services
 					// Waits on an event that is never set, which makes this a 10-second delay on a
 					// worker thread.
 					wait.WaitOne(TimeSpan.FromSeconds(10));
+					wait.Dispose();
 					Interlocked.Exchange(ref _watching, 0);
 					TransportService.GetActiveOrders(HandleActiveOrdersInfo);
 				});
@@ -403,10 +405,13 @@ namespace Taxi.Mobile.Core.Services
 				UpdatingOrders.Remove(id);
 			}
 
-			// The server's "order not found" text means the order is deleted from storage.
+			// The server's "order not found" text means the order is deleted from storage and from
+			// the list.
 			if (info.Message == "Данные по заказу не найдены!")
 			{
-				this.Repository.Remove(Orders.FirstOrDefault(x => x.ServiceId == id));
+				var order = Orders.FirstOrDefault(x => x.ServiceId == id);
+				this.Repository.Remove(order);
+				Orders.Remove(order);
 				return;
 			}
 

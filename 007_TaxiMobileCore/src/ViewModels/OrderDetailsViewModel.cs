@@ -197,6 +197,8 @@ namespace Taxi.Mobile.Core.ViewModels
         private void RaisePropertiesChanged()
         {
             this.RaisePropertyChanged(() => this.CurrentOrder);
+            this.RaisePropertyChanged(() => this.From);
+            this.RaisePropertyChanged(() => this.To);
             this.RaisePropertyChanged(() => this.ShowDriver);
             this.RaisePropertyChanged(() => this.ShowCar);
             this.RaisePropertyChanged(() => this.CanCallDriver);

@@ -53,7 +53,7 @@ namespace Taxi.Mobile.Core.ViewModels
             this.NavigationService = navigationService;
             _codeSubscriptionToken = Messenger.Subscribe<AutenticationCodeInfo>(this.HandleAuthenticationCodeInfo);
             _verificationSubscriptionToken = Messenger.Subscribe<AuthenticationVerificationInfo>(this.HandleAuthenticationVerificationInfo);
-            CanEnterCode = true;
+            CanEnterCode = false;
         }
 
         #endregion Ctor & Destructor
