@@ -300,14 +300,14 @@ namespace AndroidHost
             pending.Item1.PerformResume();
         });
 
-        /// <summary>Back closes an open dialog, else the listening recogniser, else the activity handles it.</summary>
+        /// <summary>Back closes an open dialog, else the listening recogniser (Canceled, with no data), else the activity handles it.</summary>
         public void Back()
         {
             var dialog = Dialogs().LastOrDefault(d => d.Cancelable && !(d is ProgressDialog));
             if (dialog != null)
                 Do(dialog.Cancel);
             else if (recognizer != null)
-                Answer(Result.Canceled, new Intent());
+                Answer(Result.Canceled, null);
             else if (Top != null)
                 Do(Top.OnBackPressed);
         }

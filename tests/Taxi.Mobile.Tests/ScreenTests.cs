@@ -268,6 +268,10 @@ namespace Taxi.Mobile.Tests
         {
             Register();
             Assert.Contains("Button3 <Далее> (disabled)", _phone.Screen());
+            // Back on the recogniser gives no data.
+            _phone.Tap("Button2");
+            _phone.Back();
+            Assert.DoesNotContain("[recogniser listening", _phone.Screen());
 
             Route();
 
@@ -315,6 +319,23 @@ namespace Taxi.Mobile.Tests
             Tap("Готово", "TextView14 \"340\"");
             Tap("TextView7", "OrderDateTimeView");
             _phone.Tap("Ко времени");
+            // West of UTC the sixth day ahead can still be picked.
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                _phone.Tap("Выбрать дату");
+                _phone.PickDate(DateTime.Today.AddDays(6));
+                _phone.Tap("Выбрать дату");
+                See("[DatePickerDialog]  " + DateTime.Today.AddDays(6).ToString("yyyy-MM-dd"));
+                _phone.Back();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
             _phone.Tap("Выбрать дату");
             var day = DateTime.Today.AddDays(2);
             _phone.PickDate(day);

@@ -72,7 +72,7 @@ namespace Taxi.Mobile.Droid.Views
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             // Both Ok and FirstUser are treated as a recognition result; anything else as an
-            // error.
+            // error, whose data is null when the recognizer was cancelled.
             switch (resultCode)
             {
                 case Result.Ok:
@@ -80,7 +80,7 @@ namespace Taxi.Mobile.Droid.Views
                     OnRecognitionDone(data.GetStringExtra("ru.yandex.speechkit.result"));
                     break;
                 default:
-                    OnError(data.GetSerializableExtra("ru.yandex.speechkit.error"));
+                    OnError(data != null ? data.GetSerializableExtra("ru.yandex.speechkit.error") : null);
                     break;
             }
 

@@ -40,10 +40,10 @@ namespace Taxi.Mobile.Droid.Views
                                                   ViewModel.OrderDateTime.Month, ViewModel.OrderDateTime.Day);
             
 
-            // Limits are milliseconds since 1970-01-01: the minimum is today at 00:00:01, the
-            // maximum today plus 6 days at midnight, so a week of days can be picked.
-            dateDialog.DatePicker.MinDate = (long)((DateTime.Now.Date.AddSeconds(1) - january1St1970).TotalMilliseconds);
-            dateDialog.DatePicker.MaxDate = (long)(DateTime.Now.Date.AddDays(6) - january1St1970).TotalMilliseconds;
+            // Limits are milliseconds since 1970-01-01 UTC: the minimum is local today at 00:00:01,
+            // the maximum today plus 6 days at midnight, so a week of days can be picked.
+            dateDialog.DatePicker.MinDate = (long)((DateTime.Now.Date.AddSeconds(1).ToUniversalTime() - january1St1970).TotalMilliseconds);
+            dateDialog.DatePicker.MaxDate = (long)(DateTime.Now.Date.AddDays(6).ToUniversalTime() - january1St1970).TotalMilliseconds;
             dateDialog.DatePicker.DateTime = ViewModel.OrderDateTime;
             dateDialog.Show();
         }

@@ -252,7 +252,7 @@ namespace Android.Widget
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
-    /// <summary>A date chooser: MinDate and MaxDate are milliseconds since 1970-01-01 and bound DateTime.</summary>
+    /// <summary>A date chooser: MinDate and MaxDate are milliseconds since 1970-01-01 UTC, read in the local time zone, and bound DateTime.</summary>
     public class DatePicker : FrameLayout
     {
         private static readonly DateTime Epoch = new DateTime(1970, 1, 1);
@@ -267,8 +267,8 @@ namespace Android.Widget
         {
             get
             {
-                var min = Epoch.AddMilliseconds(MinDate);
-                var max = Epoch.AddMilliseconds(MaxDate);
+                var min = DateTimeOffset.FromUnixTimeMilliseconds(MinDate).LocalDateTime;
+                var max = DateTimeOffset.FromUnixTimeMilliseconds(MaxDate).LocalDateTime;
                 return dateTime < min ? min : dateTime > max ? max : dateTime;
             }
             set { dateTime = value; }
