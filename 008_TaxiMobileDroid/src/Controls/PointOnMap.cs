@@ -44,8 +44,9 @@ namespace Taxi.Mobile.Droid.Controls
                                    {
                                        Marker = CreateMarker(Driver.Latitude, Driver.Longitude,
                                                                        string.Empty, _title, _markerResourceId, Marker);
-                                       // The info window opens only when there is a title to show.
-                                       if (!string.IsNullOrEmpty(_title))
+                                       // The info window opens only when a marker was drawn (none at
+                                       // zero coordinates) and there is a title to show.
+                                       if (Marker != null && !string.IsNullOrEmpty(_title))
                                            Marker.ShowInfoWindow();
                                    });
         }

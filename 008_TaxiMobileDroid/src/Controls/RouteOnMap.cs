@@ -212,9 +212,9 @@ namespace Taxi.Mobile.Droid.Controls
                                        var marker = CreateMarker(address.Latitude, address.Longitude, String.Empty,
                                                           address.FullName, Resource.Drawable.ic_action_place,
                                                           CurrentPointMarker);
-                                       // Here CreateMarker's null return for a point at zero
-                                       // coordinates is not checked.
-                                       marker.ShowInfoWindow();
+                                       // CreateMarker returns null for a point at zero coordinates.
+                                       if (marker != null)
+                                           marker.ShowInfoWindow();
                                        CurrentPointMarker = marker;
                                        (RouteSelectionRequest as InteractionRequest<RouteSelectionResult>).Raise(
                                            new RouteSelectionResult{ Title = address.FullName }, 

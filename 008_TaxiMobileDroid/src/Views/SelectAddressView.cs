@@ -170,7 +170,7 @@ namespace Taxi.Mobile.Droid.Views
 
         protected override Dialog OnCreateDialog(int id)
         {
-            return OnCreateDialog(id, null);
+            return base.OnCreateDialog(id);
         }
 
         /// <summary>
