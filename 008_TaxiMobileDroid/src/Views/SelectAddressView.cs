@@ -53,7 +53,7 @@ namespace Taxi.Mobile.Droid.Views
 			if(address != null)
 			{
 				// Turns off keyboard suggestions so typed text reaches the view model as typed.
-				address.InputType = InputTypes.TextFlagNoSuggestions;
+				address.InputType = InputTypes.ClassText | InputTypes.TextFlagNoSuggestions;
 				address.AfterTextChanged += (sender, args) =>
 				{
 					// When text is set from code the caret lands at zero; moving it to the end
@@ -145,7 +145,7 @@ namespace Taxi.Mobile.Droid.Views
                     return;
 
                 var dialog = new AlertDialog.Builder(CurrentActivity)
-                    .SetTitle(ViewModel.TextSource.GetText(SelectAddressMessage))
+                    .SetTitle(ViewModel.TextSource.GetText(SelectAddressTitle))
                     .SetCancelable(true)
                     .SetItems(content.Points.Select(p => p.ToDetailsString()).ToArray(), (s,k) =>
                               {

@@ -19,7 +19,7 @@ namespace Taxi.Mobile.Droid.Views
 
             var txtSkip = FindViewById<Android.Widget.TextView>(Resource.Id.Welcome_TxtSkip);
             // The skip text is drawn underlined to look like a link.
-            txtSkip.PaintFlags = PaintFlags.UnderlineText;
+            txtSkip.PaintFlags |= PaintFlags.UnderlineText;
 
             FlurryHelper.LogEvent("Welcome");
         }
