@@ -45,9 +45,10 @@ namespace Taxi.Mobile.Core.Services.Authentication
 
 		public void SetActiveUser(User user)
 		{
-			// The lookup uses the phone as stored, digits and '+' only, so a formatted number finds
-			// its user.
-			User current = Repository.GetUserByPhoneNumber(Regex.Replace(user.Phone, @"[^\d\+]", string.Empty));
+			// Strips everything except digits and '+', e.g. "+7 (900) 123-45-67" becomes
+			// "+79001234567", so the lookup finds a formatted number's stored user.
+			var phone = Regex.Replace(user.Phone, @"[^\d\+]", string.Empty);
+			User current = Repository.GetUserByPhoneNumber(phone);
 
 			if (current == null)
 			{
@@ -55,9 +56,7 @@ namespace Taxi.Mobile.Core.Services.Authentication
 			}
 
 			current.Code = user.Code;
-			// Strips everything except digits and '+', e.g. "+7 (900) 123-45-67" becomes
-			// "+79001234567".
-			current.Phone = Regex.Replace(user.Phone, @"[^\d\+]", string.Empty);
+			current.Phone = phone;
 			current.IsAuthenicated = true;
 			this.Repository.InsertOrReplace(current);
 		}
