@@ -166,7 +166,7 @@ namespace Taxi.Mobile.Tests
         {
             private static string Folder([CallerFilePath] string source = null)
             {
-                return Path.Combine(Path.GetDirectoryName(source), "..", "..", "008_TaxiMobileDroid", "Assets");
+                return Path.Combine(Path.GetDirectoryName(source), "..", "..", "Taxi.Mobile.Droid", "Assets");
             }
 
             public bool ResourceExists(string resourcePath) { return File.Exists(Path.Combine(Folder(), resourcePath)); }
