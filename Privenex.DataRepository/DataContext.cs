@@ -82,10 +82,10 @@ namespace Privenex.DataRepository
                 InsertOrReplace(e);
 
                 var pk = e.GetKeyProperty();
-                var pkValue2 = pk.GetValue(e, null);
+                var linkedPkValue = pk.GetValue(e, null);
                 // Copies the saved record's key into the named property, so the row written next
                 // refers to it.
-                entity.SetPropertyValue(a.ForeignFieldName, pkValue2);
+                entity.SetPropertyValue(a.ForeignFieldName, linkedPkValue);
             });
 
             var retval = base.InsertOrReplace(entity);
@@ -245,25 +245,25 @@ namespace Privenex.DataRepository
 
                 // Arrays use their element type and generic collections use their first type
                 // argument; anything else is treated as a single record.
-                Type g;
+                Type linkedType;
                 if (item.PropertyType.IsArray)
                 {
-                    g = item.PropertyType.GetElementType();
+                    linkedType = item.PropertyType.GetElementType();
                 }
                 else if (item.PropertyType.IsGenericType)
                 {
-                    g = item.PropertyType.GetGenericArguments()[0];
+                    linkedType = item.PropertyType.GetGenericArguments()[0];
                 }
                 else
                 {
-                    g = item.PropertyType;
+                    linkedType = item.PropertyType;
                 }
 
-                var tableMap = new TableMapping(Platform, g);
+                var tableMap = new TableMapping(Platform, linkedType);
                 var tableName = tableMap.TableName;
 
                 // A TableAttribute on the linked type takes precedence over the mapped table name.
-                var customTable = g.GetCustomAttributes(typeof (TableAttribute), true).FirstOrDefault() as TableAttribute;
+                var customTable = linkedType.GetCustomAttributes(typeof (TableAttribute), true).FirstOrDefault() as TableAttribute;
                 if (customTable != null)
                 {
                     tableName = customTable.Name;
@@ -271,12 +271,12 @@ namespace Privenex.DataRepository
 
                 // A foreign field on this entity points at the other table's primary key;
                 // otherwise the other table holds a column with the given name.
-                var fieldName = foreignField != null ? g.GetKeyProperty().Name : fk.ForeignFieldName;
+                var fieldName = foreignField != null ? linkedType.GetKeyProperty().Name : fk.ForeignFieldName;
 
-                var intrInfoTypes = item.PropertyType.GetInterfaces();
+                var interfaces = item.PropertyType.GetInterfaces();
                 // Arrays and collection types receive every matching row; any other type receives
                 // only the first match or null.
-                if (item.PropertyType.IsArray || intrInfoTypes.Contains(typeof (IEnumerable)))
+                if (item.PropertyType.IsArray || interfaces.Contains(typeof (IEnumerable)))
                 {
                     var result =
                         Query(tableMap,
@@ -287,7 +287,7 @@ namespace Privenex.DataRepository
                     IList collection = null;
                     if (item.PropertyType.IsArray)
                     {
-                        array = Array.CreateInstance(g, result.Length);
+                        array = Array.CreateInstance(linkedType, result.Length);
                     }
                     else
                     {
@@ -295,7 +295,7 @@ namespace Privenex.DataRepository
                         // collection type must have a parameterless constructor and implement
                         // IList, or the exception below is thrown.
                         collection = Activator.CreateInstance(item.PropertyType.IsInterface
-                            ? typeof (List<>).MakeGenericType(g)
+                            ? typeof (List<>).MakeGenericType(linkedType)
                             : item.PropertyType) as IList;
                     }
 

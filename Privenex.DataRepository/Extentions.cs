@@ -55,13 +55,13 @@ namespace Privenex.DataRepository
                 return;
             }
 
-            var first = o.GetType().GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
-            if (first == null)
+            var property = o.GetType().GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
+            if (property == null)
             {
                 return;
             }
 
-            first.SetValue(o, value, null);
+            property.SetValue(o, value, null);
         }
 
         /// <summary>
@@ -118,13 +118,13 @@ namespace Privenex.DataRepository
                 return null;
             }
 
-            var first = o.GetType().GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
-            if (first == null)
+            var property = o.GetType().GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
+            if (property == null)
             {
                 return null;
             }
 
-            return first.GetValue(o, null);
+            return property.GetValue(o, null);
         }
     }
 }
