@@ -69,14 +69,14 @@ namespace Privenex.Mvx.Common.ViewModels
         /// <summary>
         /// Any TResponse clears the loading flag, even a failed one.
         /// </summary>
-        private void HandleDataReceived(ArrayMessage<TListItem> events)
+        private void HandleDataReceived(ArrayMessage<TListItem> message)
         {
             IsDataLoading = false;
             // A fresh list replaces Data so views rebind; null Items yields an empty list.
             var list = new List<TListItem>();
-            if (events.Items != null)
+            if (message.Items != null)
             {
-                list.AddRange(events.Items);
+                list.AddRange(message.Items);
             }
             this.Data = list;
         }
