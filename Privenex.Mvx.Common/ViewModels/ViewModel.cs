@@ -59,11 +59,11 @@ namespace Privenex.Mvx.Common.ViewModels
         protected virtual void ShowMessage(string messageText, MessageType messageType = MessageType.Default, Action callback=null)
         {
             // The cast cannot fail because the backing field is always this concrete type.
-            var message = ShowMessageRequest as InteractionRequest<ProgressMessageResult>;
+            var request = ShowMessageRequest as InteractionRequest<ProgressMessageResult>;
             var entity = new ProgressMessageResult { Text = messageText, MessageType = messageType };
             // The callback runs only if the view invokes the completion action; with no subscriber
             // it never runs.
-            message.Raise(entity, e =>
+            request.Raise(entity, e =>
                 {
                     if (callback != null)
                         callback();
@@ -81,9 +81,9 @@ namespace Privenex.Mvx.Common.ViewModels
         /// </summary>
         private void HideMessage(MessageType messageType)
         {
-            var message = HideMessageRequest as InteractionRequest<ProgressMessageResult>;
+            var request = HideMessageRequest as InteractionRequest<ProgressMessageResult>;
             var entity = new ProgressMessageResult { MessageType = messageType };
-            message.Raise(entity, x => { });
+            request.Raise(entity, x => { });
         }
 
         public virtual void Logout()
