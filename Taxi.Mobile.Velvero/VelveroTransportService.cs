@@ -86,7 +86,7 @@ namespace Taxi.Mobile.Velvero
                     if (result.IsSuccessful)
                         result.Provider = new Provider
                             {
-                                Specs = x.Data.Services.Select(l1 => l1.ToServiceOption()).ToArray()
+                                Specs = x.Data.Services.Select(service => service.ToServiceOption()).ToArray()
                             };
                     callback(result);
                 });
@@ -106,10 +106,10 @@ namespace Taxi.Mobile.Velvero
                     {
                         // Each price entry becomes a Fare, with the dictionary key as its name,
                         // e.g. {"econom": 300} gives Name "econom", Price 300.
-                        result.Fares = x.Data.Fares.Select(l1 => new Fare
+                        result.Fares = x.Data.Fares.Select(price => new Fare
                             {
-                                Name = l1.Key,
-                                Price = l1.Value
+                                Name = price.Key,
+                                Price = price.Value
                             }).ToArray();
                         result.DefaultClass = x.Data.DefaultClass;
                         result.Distance = x.Data.Distance;
@@ -143,7 +143,7 @@ namespace Taxi.Mobile.Velvero
                                 })
                         };
                     if (result.IsSuccessful)
-                        result.Orders = x.Data.Orders.Select(l1 => l1.ToOrder()).ToArray();
+                        result.Orders = x.Data.Orders.Select(order => order.ToOrder()).ToArray();
                     callback(result);
                 });
         }
