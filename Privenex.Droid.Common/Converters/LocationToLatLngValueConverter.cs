@@ -14,8 +14,7 @@ namespace Privenex.Droid.Common.Converters
     {
         protected override LatLng Convert(Location value, Type targetType, object parameter, CultureInfo culture)
         {
-            var latLng = new LatLng(value.Lat, value.Lng);
-            return latLng;
+            return new LatLng(value.Lat, value.Lng);
         }
 
         /// <summary>
@@ -24,13 +23,11 @@ namespace Privenex.Droid.Common.Converters
         protected override Location ConvertBack(LatLng value, Type targetType, object parameter, CultureInfo culture)
         {
 
-            var location = new Location()
+            return new Location()
                            {
                                Lat = value.Latitude,
                                Lng = value.Longitude
                            };
-
-            return location;
         }
     }
 }
