@@ -16,7 +16,7 @@ namespace Privenex.Droid.Common.Converters
         private static int _before;
         private static int _after;
 
-        private static string currentText = string.Empty;
+        private static string _currentText = string.Empty;
 
         private Action<string> SetText { get; set; }
 
@@ -38,19 +38,19 @@ namespace Privenex.Droid.Common.Converters
 
             // SetText raises this callback again; when text already equals the last formatted
             // result, the loop stops here.
-            if (source == currentText)
+            if (source == _currentText)
             {
                 return;
             }
 
             var lastChar = string.Empty;
 
-            currentText = DoFormat(source, lastChar);
+            _currentText = DoFormat(source, lastChar);
 
             // Write back only when formatting changed the text.
-            if (source != currentText)
+            if (source != _currentText)
             {
-                this.SetText(currentText);
+                this.SetText(_currentText);
             }
         }
 
