@@ -10,7 +10,7 @@ namespace Taxi.Mobile.Droid.Controls
     /// </summary>
     public class PointOnMap : ObjectOnMap
     {
-        private IGeoPoint _driver;
+        private IGeoPoint _point;
         private readonly int _markerResourceId;
         private string _title;
 
@@ -23,12 +23,12 @@ namespace Taxi.Mobile.Droid.Controls
 
         protected Marker Marker { get; set; }
 
-        public IGeoPoint Driver
+        public IGeoPoint Point
         {
-            get { return _driver; }
+            get { return _point; }
             set
             {
-                _driver = value;
+                _point = value;
                 // Each set replaces the previous marker; null leaves it in place.
                 CreateMarker();
             }
@@ -36,13 +36,13 @@ namespace Taxi.Mobile.Droid.Controls
 
         private void CreateMarker()
         {
-            if (Driver == null) 
+            if (Point == null) 
                 return;
 
             // Marker calls must run on the UI thread, so the setter can be called from any thread.
             Activity.RunOnUiThread(() =>
                                    {
-                                       Marker = CreateMarker(Driver.Latitude, Driver.Longitude,
+                                       Marker = CreateMarker(Point.Latitude, Point.Longitude,
                                                                        string.Empty, _title, _markerResourceId, Marker);
                                        // The info window opens only when a marker was drawn (none at
                                        // zero coordinates) and there is a title to show.

@@ -48,8 +48,8 @@ namespace Taxi.Mobile.Droid.Views
             _end = new PointOnMap(Map, this, Resource.Drawable.map_pin_blue, ViewModel.To.ToDetailsString());
             // Start and end points are bound OneTime because the route ends are not expected to
             // change while the screen is open.
-            set.Bind(_start).For(x => x.Driver).To(x => x.From).OneTime();
-            set.Bind(_end).For(x => x.Driver).To(x => x.To).OneTime();
+            set.Bind(_start).For(x => x.Point).To(x => x.From).OneTime();
+            set.Bind(_end).For(x => x.Point).To(x => x.To).OneTime();
         }
     }
 }
