@@ -44,7 +44,7 @@ namespace Taxi.Mobile.Droid.Views
         private const string FindinAddressTitle = "Message.FindinAddressTitle";
         private const string FindinAddressMessage = "Message.FindinAddressMessage";
 
-        private const int RouteMapHeading = 90;
+        private const int RouteMapTilt = 90;
 
         private bool IsVoiceInitialized;
 
@@ -94,7 +94,7 @@ namespace Taxi.Mobile.Droid.Views
             base.OnBinding(set);
 
             // The route is created here because Map is only non-null once binding runs.
-            _route = new RouteOnMap(Map, this, Resource.Drawable.pin_A, Resource.Drawable.pin_B, ShowAdressProgress, HideProgressDialog);
+            _route = new RouteOnMap(Map, this, Resource.Drawable.pin_A, Resource.Drawable.pin_B, ShowAddressProgress, HideProgressDialog);
             set.Bind(_route).For(x => x.StartAddress).To(x => x.From).TwoWay();
             set.Bind(_route).For(x => x.EndAddress).To(x => x.To).TwoWay();
             SelectAddressRequest = _route.SelectAddressRequest;
@@ -105,16 +105,16 @@ namespace Taxi.Mobile.Droid.Views
             base.OnResume();
 
             var latitude = 0d;
-            var logitude = 0d;
+            var longitude = 0d;
             var zoom = 17;
             // Without a destination the camera goes to a fixed default at zoom 12; otherwise the
             // first camera change zooms to fit all route markers.
             if (ViewModel.To == null || ViewModel.To.Latitude == 0)
             {
                 latitude = 59.9473755;
-                logitude = 30.3217959;
+                longitude = 30.3217959;
                 zoom = 12;
-                GoogleMapHelper.MoveCamera(Map, latitude, logitude, zoom, RouteMapHeading);
+                GoogleMapHelper.MoveCamera(Map, latitude, longitude, zoom, RouteMapTilt);
 
             }
             else
@@ -324,7 +324,7 @@ namespace Taxi.Mobile.Droid.Views
             Map.SetOnCameraChangeListener(null);
         }
 
-        private void ShowAdressProgress()
+        private void ShowAddressProgress()
         {
             ShowProgressDialog(ViewModel.TextSource.GetText(FindinAddressTitle), ViewModel.TextSource.GetText(FindinAddressMessage));
         }
