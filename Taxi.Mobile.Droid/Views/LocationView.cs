@@ -31,7 +31,7 @@ namespace Taxi.Mobile.Droid.Views
     /// <summary>
     /// Map screen where pickup (A) and drop-off (B) are chosen, by map, address dialogs or speech.
     /// </summary>
-    [Activity(Icon = DrawableImgLogoTrans)]
+    [Activity(Icon = DrawableIconLogo)]
     public class LocationView : BaseViewWithMap<LocationViewModel>, GoogleMap.IOnCameraChangeListener
     {
         private const string SpeechKitKey = "YOUR_SPEECHKIT_API_KEY";
@@ -77,10 +77,10 @@ namespace Taxi.Mobile.Droid.Views
             {
                 case Result.Ok:
                 case Result.FirstUser:
-                    OnRecognitionDone(data.GetStringExtra("ru.yandex.speechkit.result"));
+                    OnRecognitionDone(data.GetStringExtra(Gui.RecognizerActivity.ExtraResult));
                     break;
                 default:
-                    OnError(data != null ? data.GetSerializableExtra("ru.yandex.speechkit.error") : null);
+                    OnError(data != null ? data.GetSerializableExtra(Gui.RecognizerActivity.ExtraError) : null);
                     break;
             }
 
@@ -268,8 +268,8 @@ namespace Taxi.Mobile.Droid.Views
             // Kept so OnActivityResult can fill its context and call its callback.
             _currentVoiceRecognitionRequest = e.Value;
             var intent = new Intent(this, typeof(Gui.RecognizerActivity));
-            intent.PutExtra("ru.yandex.speechkit.language", RuRu);
-            intent.PutExtra("ru.yandex.speechkit.model", General);
+            intent.PutExtra(Gui.RecognizerActivity.ExtraLanguage, RuRu);
+            intent.PutExtra(Gui.RecognizerActivity.ExtraModel, General);
             StartActivityForResult(intent, 0);
         }
         
