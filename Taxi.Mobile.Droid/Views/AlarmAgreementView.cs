@@ -5,7 +5,7 @@ using Taxi.Mobile.Core.ViewModels;
 
 namespace Taxi.Mobile.Droid.Views
 {
-    [Activity(Icon = DrawableImgLogoTrans, ParentActivity = typeof(OrdersView), NoHistory = true)]
+    [Activity(Icon = DrawableIconLogo, ParentActivity = typeof(OrdersView), NoHistory = true)]
     public class AlarmAgreementView : TaxiView<AlarmAgreementViewModel>
     {
         protected override void OnViewModelSet()

@@ -4,7 +4,7 @@ using Taxi.Mobile.Core.ViewModels;
 
 namespace Taxi.Mobile.Droid.Views
 {
-    [Activity(Icon = DrawableImgLogoTrans, ParentActivity =typeof(OrdersView), NoHistory = true)]
+    [Activity(Icon = DrawableIconLogo, ParentActivity =typeof(OrdersView), NoHistory = true)]
     public class AlarmView : TaxiView<AlarmViewModel>
     {
         protected override void OnViewModelSet()

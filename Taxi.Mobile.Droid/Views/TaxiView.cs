@@ -22,7 +22,7 @@ namespace Taxi.Mobile.Droid.Views
         private const string TitleText = "Title.";
         private const string MenuText = "Menu.";
         private const string MessageProgressTitle = "Message.Progress.Title";
-        protected const string DrawableImgLogoTrans = "@drawable/icon_logo";
+        protected const string DrawableIconLogo = "@drawable/icon_logo";
 
         protected TaxiView()
         {
