@@ -44,8 +44,7 @@ namespace Taxi.Mobile.Droid.Controls
 
         private void Render(Marker marker, Android.Views.View view)
         {
-            int title = Resource.Id.googleMapInfoWinodw_title;
-            var titleDescription = view.FindViewById<TextView>(title);
+            var titleDescription = view.FindViewById<TextView>(Resource.Id.googleMapInfoWinodw_title);
             // Layouts without the title view are left blank instead of failing.
             if (titleDescription != null)
             {

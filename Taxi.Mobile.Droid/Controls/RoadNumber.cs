@@ -40,8 +40,7 @@ namespace Taxi.Mobile.Droid.Controls
             try
             {
                 // Each instance loads the font from assets again.
-                var tf = Typeface.CreateFromAsset(Context.Assets, FontRoadnumberName);
-                return tf;
+                return Typeface.CreateFromAsset(Context.Assets, FontRoadnumberName);
             }
             catch (Exception)
             {

@@ -46,9 +46,7 @@ namespace Taxi.Mobile.Droid.Controls
             try
             {
                 // A missing or broken asset throws here; it is caught and null returned.
-                var tf = Typeface.CreateFromAsset(Context.Assets, FontRoubleName);
-
-                return tf;
+                return Typeface.CreateFromAsset(Context.Assets, FontRoubleName);
             }
             catch (Exception)
             {
