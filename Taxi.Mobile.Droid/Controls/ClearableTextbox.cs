@@ -104,10 +104,10 @@ namespace Taxi.Mobile.Droid.Controls
 
         private void SetClearIconVisible(bool visible)
         {
-            var rightandDrawable = visible ? _crossDrawable : null;
+            var rightDrawable = visible ? _crossDrawable : null;
             // Only the right slot changes; left, top and bottom drawables are passed back as they
             // are.
-            SetCompoundDrawables(GetCompoundDrawables()[0], GetCompoundDrawables()[1], rightandDrawable, GetCompoundDrawables()[3]);
+            SetCompoundDrawables(GetCompoundDrawables()[0], GetCompoundDrawables()[1], rightDrawable, GetCompoundDrawables()[3]);
         }
     }
 }
