@@ -41,7 +41,7 @@ namespace Taxi.Mobile.Droid.Controls
             }
             // A zero latitude or longitude is treated as no location, so points on the equator or
             // meridian are not shown.
-            if ((lat) != 0.0 && lon != 0.0)
+            if (lat != 0.0 && lon != 0.0)
             {
                 marker = GoogleMapHelper.CreateMarker(Map, resourceId, lat, lon, snippet, title);
                 // Each new marker moves the camera to zoom 17; with several objects, the one set

@@ -40,7 +40,7 @@ namespace Taxi.Mobile.Droid.Views
 
             _driver = new DriverOnMap(Map, this, Resource.Drawable.map_pin_green);
             // The driver marker follows the view model and moves whenever Driver changes.
-            set.Bind(_driver).For(x => x.Driver).To((OrderDetailsViewModel x) => x.Driver);
+            set.Bind(_driver).For(x => x.Driver).To(x => x.Driver);
 
             // Captions are taken once from From and To at binding time and are not refreshed
             // later.
