@@ -97,8 +97,8 @@ namespace RU.Yandex.Speechkit
             if (id_onError_Lru_yandex_speechkit_Initializer_Lru_yandex_speechkit_Error_ == IntPtr.Zero)
                 id_onError_Lru_yandex_speechkit_Initializer_Lru_yandex_speechkit_Error_ = JNIEnv.GetMethodID (class_ref, "onError", "(Lru/yandex/speechkit/Initializer;Lru/yandex/speechkit/Error;)V");
             JValue[] __args = new JValue [2];
-            __args [0] = new JValue ((IJavaObject) p0);
-            __args [1] = new JValue ((IJavaObject) p1);
+            __args [0] = new JValue (p0);
+            __args [1] = new JValue (p1);
             // Always a virtual call, so the Java object's own implementation runs.
             JNIEnv.CallVoidMethod (Handle, id_onError_Lru_yandex_speechkit_Initializer_Lru_yandex_speechkit_Error_, __args);
         }
@@ -127,7 +127,7 @@ namespace RU.Yandex.Speechkit
             if (id_onInitializerBegin_Lru_yandex_speechkit_Initializer_ == IntPtr.Zero)
                 id_onInitializerBegin_Lru_yandex_speechkit_Initializer_ = JNIEnv.GetMethodID (class_ref, "onInitializerBegin", "(Lru/yandex/speechkit/Initializer;)V");
             JValue[] __args = new JValue [1];
-            __args [0] = new JValue ((IJavaObject) p0);
+            __args [0] = new JValue (p0);
             JNIEnv.CallVoidMethod (Handle, id_onInitializerBegin_Lru_yandex_speechkit_Initializer_, __args);
         }
 
@@ -155,7 +155,7 @@ namespace RU.Yandex.Speechkit
             if (id_onInitializerDone_Lru_yandex_speechkit_Initializer_ == IntPtr.Zero)
                 id_onInitializerDone_Lru_yandex_speechkit_Initializer_ = JNIEnv.GetMethodID (class_ref, "onInitializerDone", "(Lru/yandex/speechkit/Initializer;)V");
             JValue[] __args = new JValue [1];
-            __args [0] = new JValue ((IJavaObject) p0);
+            __args [0] = new JValue (p0);
             JNIEnv.CallVoidMethod (Handle, id_onInitializerDone_Lru_yandex_speechkit_Initializer_, __args);
         }
     }

@@ -51,8 +51,8 @@ namespace RU.Yandex.Speechkit.Gui
             // be deleted on both construction paths below.
             IntPtr native_p2 = JavaList<string>.ToLocalJniHandle (p2);
             JValue[] __args = new JValue [3];
-            __args [0] = new JValue ((IJavaObject) p0);
-            __args [1] = new JValue ((IJavaObject) p1);
+            __args [0] = new JValue (p0);
+            __args [1] = new JValue (p1);
             __args [2] = new JValue (native_p2);
 
             // A managed subclass has its own Java wrapper class. It is constructed by type and
@@ -109,8 +109,8 @@ namespace RU.Yandex.Speechkit.Gui
 
                 IntPtr native_p2 = JavaList<string>.ToLocalJniHandle (p2);
                 JValue[] __args = new JValue [4];
-                __args [0] = new JValue ((IJavaObject) __self);
-                __args [1] = new JValue ((IJavaObject) p0);
+                __args [0] = new JValue (__self);
+                __args [1] = new JValue (p0);
                 __args [2] = new JValue (p1);
                 __args [3] = new JValue (native_p2);
 

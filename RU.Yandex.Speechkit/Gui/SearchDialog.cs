@@ -37,8 +37,8 @@ namespace RU.Yandex.Speechkit.Gui
                 return;
 
             JValue[] __args = new JValue [2];
-            __args [0] = new JValue ((IJavaObject) p0);
-            __args [1] = new JValue ((IJavaObject) p1);
+            __args [0] = new JValue (p0);
+            __args [1] = new JValue (p1);
 
             // Subclasses are created through their own Java wrapper type, so that Java calls reach
             // their overrides.

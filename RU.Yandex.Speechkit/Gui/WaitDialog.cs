@@ -35,8 +35,8 @@ namespace RU.Yandex.Speechkit.Gui
                 return;
 
             JValue[] __args = new JValue [2];
-            __args [0] = new JValue ((IJavaObject) p0);
-            __args [1] = new JValue ((IJavaObject) p1);
+            __args [0] = new JValue (p0);
+            __args [1] = new JValue (p1);
 
             // Subclasses go through their own Java wrapper type, so the cached ID of the bound
             // class is not used for them.
