@@ -10,7 +10,7 @@ namespace RU.Yandex.Speechkit
 	{
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit']/class[@name='RecognitionHypothesis']/field[@name='BAD_CONFIDENCE']"
 		[Register ("BAD_CONFIDENCE")]
-		public const float BadConfidence = (float) -1;
+		public const float BadConfidence = -1;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit']/class[@name='RecognitionHypothesis']/field[@name='BAD_RESULT']"
 		[Register ("BAD_RESULT")]

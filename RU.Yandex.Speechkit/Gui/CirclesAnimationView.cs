@@ -12,19 +12,19 @@ namespace RU.Yandex.Speechkit.Gui {
 		/// changes them the C# values will be stale.
 		/// </summary>
 		[global::Android.Runtime.Register ("CIRCLES_PADDING")]
-		public const int CirclesPadding = (int) 10;
+		public const int CirclesPadding = 10;
 
 		[global::Android.Runtime.Register ("CIRCLE_STROKE_WIDTH_DP")]
-		public const int CircleStrokeWidthDp = (int) 2;
+		public const int CircleStrokeWidthDp = 2;
 
 		[global::Android.Runtime.Register ("FAST_DELTA_DIVIDER")]
-		public const int FastDeltaDivider = (int) 6;
+		public const int FastDeltaDivider = 6;
 
 		[global::Android.Runtime.Register ("MAX_CIRCLES")]
-		public const int MaxCircles = (int) 6;
+		public const int MaxCircles = 6;
 
 		[global::Android.Runtime.Register ("SLOW_DELTA_DIVIDER")]
-		public const int SlowDeltaDivider = (int) 5;
+		public const int SlowDeltaDivider = 5;
 
 		internal static new IntPtr java_class_handle;
 		internal static new IntPtr class_ref {

@@ -32,27 +32,27 @@ namespace RU.Yandex.Speechkit.Gui
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit.gui']/class[@name='RecognizerActivity']/field[@name='EXTRA_ERROR']"
 		[Register ("EXTRA_ERROR")]
-		public const string ExtraError = (string) "ru.yandex.speechkit.error";
+		public const string ExtraError = "ru.yandex.speechkit.error";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit.gui']/class[@name='RecognizerActivity']/field[@name='EXTRA_LANGUAGE']"
 		[Register ("EXTRA_LANGUAGE")]
-		public const string ExtraLanguage = (string) "ru.yandex.speechkit.language";
+		public const string ExtraLanguage = "ru.yandex.speechkit.language";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit.gui']/class[@name='RecognizerActivity']/field[@name='EXTRA_MODEL']"
 		[Register ("EXTRA_MODEL")]
-		public const string ExtraModel = (string) "ru.yandex.speechkit.model";
+		public const string ExtraModel = "ru.yandex.speechkit.model";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit.gui']/class[@name='RecognizerActivity']/field[@name='EXTRA_RESULT']"
 		[Register ("EXTRA_RESULT")]
-		public const string ExtraResult = (string) "ru.yandex.speechkit.result";
+		public const string ExtraResult = "ru.yandex.speechkit.result";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit.gui']/class[@name='RecognizerActivity']/field[@name='RESULT_ERROR']"
 		[Register ("RESULT_ERROR")]
-		public const int ResultError = (int) 2;
+		public const int ResultError = 2;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='ru.yandex.speechkit.gui']/class[@name='RecognizerActivity']/field[@name='RESULT_OK']"
 		[Register ("RESULT_OK")]
-		public const int ResultOk = (int) 1;
+		public const int ResultOk = 1;
 
 		/// <summary>
 		/// Cached method ID of the no-argument Java constructor. It is set on first construction.
