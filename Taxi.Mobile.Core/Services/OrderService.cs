@@ -58,10 +58,10 @@ namespace Taxi.Mobile.Core.Services
 		private int _watching;
 		#endregion
 
-		public OrderService(IMvxMessenger messanger, ITransportService transportService, IRepository repository,
+		public OrderService(IMvxMessenger messenger, ITransportService transportService, IRepository repository,
 				IUserService userService)
 		{
-			Messenger = messanger;
+			Messenger = messenger;
 			TransportService = transportService;
 			Repository = repository;
 			UserService = userService;

@@ -15,15 +15,15 @@ namespace Taxi.Mobile.Core.Services.Authentication
 	/// </summary>
 	internal class AuthenticationService : IAuthenticationService
 	{
-		private IMvxMessenger Messanger { get; set; }
+		private IMvxMessenger Messenger { get; set; }
 		private ITransportService TransportService{ get; set; }
 		private ICookieStore CookieStore {get;set;}
 		private IRepository Repository { get; set; }
 
-		public AuthenticationService(IMvxMessenger messanger,  ITransportService trnTransportService, IRepository repository, ICookieStore cookieStore)
+		public AuthenticationService(IMvxMessenger messenger,  ITransportService transportService, IRepository repository, ICookieStore cookieStore)
 		{
-			Messanger = messanger;
-			TransportService = trnTransportService;
+			Messenger = messenger;
+			TransportService = transportService;
 			CookieStore = cookieStore;
 			Repository = repository;
 		}
@@ -79,12 +79,12 @@ namespace Taxi.Mobile.Core.Services.Authentication
 
 		private void GetCodeResult(AutenticationCodeInfo info)
 		{
-			this.Messanger.Publish(info);
+			this.Messenger.Publish(info);
 		}
 
 		private void CompleteAuthenticationResult(AuthenticationVerificationInfo info)
 		{
-			this.Messanger.Publish(info);
+			this.Messenger.Publish(info);
 		}
 	}
 }
