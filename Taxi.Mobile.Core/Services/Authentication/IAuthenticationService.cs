@@ -7,7 +7,7 @@ namespace Taxi.Mobile.Core.Services.Authentication
         /// <summary>
         /// Returns nothing; results are expected to come back through another channel.
         /// </summary>
-        void GetCodeAsync(string phoneNuber, string name);
+        void GetCodeAsync(string phoneNumber, string name);
         void VerifyCodeAsync(string phoneNumber, string code);
         void Logout();
 
