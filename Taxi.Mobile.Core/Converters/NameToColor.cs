@@ -26,7 +26,7 @@ namespace Taxi.Mobile.Core.Converters
 		const string Purple = "фиолетовый";
 		const string Black = "черный";
 		const string DarkGray = "темно-серый";
-		const string LightBiege = "светло-бежевый";
+		const string LightBeige = "светло-бежевый";
 		const string LightPurple = "сиреневый";
 
 		/// <summary>
@@ -75,7 +75,7 @@ namespace Taxi.Mobile.Core.Converters
 					return new MvxColor(0, 0, 0);
 				case DarkGray:
 					return new MvxColor(73,66,61);
-				case LightBiege:
+				case LightBeige:
 					return new MvxColor(255, 254, 182);
 				case LightPurple:
 					return new MvxColor(126, 30, 156);
