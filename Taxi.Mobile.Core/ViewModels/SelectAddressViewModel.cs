@@ -173,15 +173,13 @@ namespace Taxi.Mobile.Core.ViewModels
             // is built from the parsed text.
             Address found = results.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
 
-             var address = found ?? new Address
+            SelectedAddress = found ?? new Address
                 {
                     Name = name,
                     HouseNumber = houseNumber,
                     City = city,
                     Type = AddressType.Address
                 };
-
-            SelectedAddress = address;
 
             // A house number from the service overrides the parsed one only for street-level
             // results.
@@ -395,13 +393,11 @@ namespace Taxi.Mobile.Core.ViewModels
 
             ShowProgressMessage(TextSource.GetText(MessageValidatingAddress));
 
-            Address address = SelectedAddress;
-
             // Builds "city, details" for validation; the city prefix is left out when empty.
             string addressString = string.IsNullOrEmpty(SelectedAddress.City)
                                        ? string.Empty
                                        : SelectedAddress.City + Comma;
-            addressString += address.ToDetailsString();
+            addressString += SelectedAddress.ToDetailsString();
 
             _autocomplete.ValidateAddress(TextSource.GetText(StPeter), addressString, HandleAddressValidation);
         }
