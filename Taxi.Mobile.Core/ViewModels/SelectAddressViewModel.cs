@@ -524,29 +524,29 @@ namespace Taxi.Mobile.Core.ViewModels
         {
             base.OnActivated();
 
-            Address edittingAddress = null;
+            Address editingAddress = null;
             switch (Model.EditAddressIndex)
             {
                 case 0:
-                    edittingAddress = Model.From;
+                    editingAddress = Model.From;
                     break;
                 case 1:
-                    edittingAddress = Model.To;
+                    editingAddress = Model.To;
                     break;
             }
 
-            if (edittingAddress != null)
+            if (editingAddress != null)
             {
-                if (edittingAddress.Type == AddressType.Address)
+                if (editingAddress.Type == AddressType.Address)
                 {
-                    if (string.IsNullOrEmpty(edittingAddress.HouseNumber))
+                    if (string.IsNullOrEmpty(editingAddress.HouseNumber))
                     {
                         // Clears the field first so the setter's equality check does not skip the
                         // search for an unchanged name.
                         _partialText = string.Empty; 
                         // Re-runs autocomplete when From or To is a street address without a house
                         // number.
-                        PartialText = edittingAddress.Name ?? string.Empty;
+                        PartialText = editingAddress.Name ?? string.Empty;
                     }
                 }
             }
