@@ -381,7 +381,7 @@ namespace Taxi.Mobile.Core.Services
 		private void CheckNotExistedOrders(Order[] currentActiveOrders)
 		{
 			IEnumerable<string> ids =
-				Orders.Where(x => !x.IsFinalStatus && currentActiveOrders.All(l1 => l1.ServiceId != x.ServiceId))
+				Orders.Where(x => !x.IsFinalStatus && currentActiveOrders.All(o => o.ServiceId != x.ServiceId))
 					.Select(x => x.ServiceId);
 
 			lock (_syncRoot)
