@@ -15,9 +15,9 @@ namespace Taxi.Mobile.Core.Application
 		/// <summary>
 		/// The type passed in is what Start shows.
 		/// </summary>
-		public AppStart( Type view) 
+		public AppStart( Type viewModelType) 
 		{
-			ViewModel = view;
+			ViewModel = viewModelType;
 		}
 
 		public void Start(object hint = null)
