@@ -45,7 +45,7 @@ namespace Privenex.DataRepository
             }
 
             var pkInfo = entity.GetKeyProperty();
-            var properties = GetChild(entity.GetType()).ToArray();
+            var properties = GetLinkProperties(entity.GetType()).ToArray();
 
             var pkName = pkInfo == null ? string.Empty : pkInfo.Name;
             var entityType = entity.GetType();
@@ -194,7 +194,7 @@ namespace Privenex.DataRepository
         /// <summary>
         /// Only public instance properties carrying ForeignKeyAttribute count as links.
         /// </summary>
-        private static IEnumerable<PropertyInfo> GetChild(Type type)
+        private static IEnumerable<PropertyInfo> GetLinkProperties(Type type)
         {
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(x => x.GetCustomAttribute<ForeignKeyAttribute>() != null)
@@ -212,7 +212,7 @@ namespace Privenex.DataRepository
                 return default(T);
             }
 
-            var keys = GetChild(entity.GetType());
+            var keys = GetLinkProperties(entity.GetType());
 
             var pk = entity.GetKeyProperty();
             var pkValue = pk == null ? null : pk.GetValue(entity, null);
@@ -346,7 +346,7 @@ namespace Privenex.DataRepository
 
             var entityType = entity.GetType();
             var primaryKey = entityType.GetKeyProperty();
-            var properties = GetChild(entityType).ToArray();
+            var properties = GetLinkProperties(entityType).ToArray();
 
             // Throws when the type has no primary key property.
             var pkName = primaryKey.Name;
@@ -412,7 +412,7 @@ namespace Privenex.DataRepository
             var entityType = typeof (T);
 
             var primaryKey = entityType.GetKeyProperty();
-            var properties = GetChild(entityType).ToArray();
+            var properties = GetLinkProperties(entityType).ToArray();
 
             var pkName = primaryKey.Name;
             var needDelete = properties.Select(x => new { Attribute = x.GetCustomAttribute<ForeignKeyAttribute>(), Property = x })
