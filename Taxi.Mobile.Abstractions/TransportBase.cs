@@ -12,14 +12,14 @@ namespace Taxi.Mobile.Abstractions
     /// </summary>
     public abstract class TransportBase : ITransportService
     {
-        protected IMvxMessenger Mesenger { get; set; }
+        protected IMvxMessenger Messenger { get; set; }
         protected IEnvironmentProvider Environment { get; set; }
         protected ICookieStore CookieStore { get; set; }
         protected bool IsNetworkAvailable { get; set; }
 
         protected TransportBase(IEnvironmentProvider environment, IMvxMessenger messenger, ICookieStore cookieStore)
         {
-            Mesenger = messenger;
+            Messenger = messenger;
             Environment = environment;
             CookieStore = cookieStore;
         }
@@ -56,7 +56,7 @@ namespace Taxi.Mobile.Abstractions
                 if (IsNetworkAvailable)
                 {
                     IsNetworkAvailable = false;
-                    Mesenger.Publish(new NetworkStatusInfo(this));
+                    Messenger.Publish(new NetworkStatusInfo(this));
                 }
             }
             return false;

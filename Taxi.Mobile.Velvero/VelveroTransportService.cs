@@ -285,7 +285,7 @@ namespace Taxi.Mobile.Velvero
                         // UnauthorizedAccessMessage so the app can treat the user as logged out;
                         // the callback still runs afterwards.
                         if(responseData != null && responseData.Error != null && responseData.Error.IndexOf("Неправильный пароль", StringComparison.CurrentCultureIgnoreCase) != -1)
-                            Mesenger.Publish(new UnauthorizedAccessMessage(this));
+                            Messenger.Publish(new UnauthorizedAccessMessage(this));
 
                         callback(response);
                     });

@@ -29,7 +29,7 @@ namespace Taxi.Mobile.Abstractions.Models
             // Collection handlers re-raise change events so bindings on Options and From/To
             // refresh.
             Options.CollectionChanged += OptionsChanged;
-            Addresses.CollectionChanged += AddressessChanged;
+            Addresses.CollectionChanged += AddressesChanged;
         }
 
         [PrimaryKey]
@@ -160,7 +160,7 @@ namespace Taxi.Mobile.Abstractions.Models
         /// Keeps the From/To handlers attached to the current first and last addresses as items
         /// come and go.
         /// </summary>
-        void AddressessChanged(object sender, NotifyCollectionChangedEventArgs e)
+        void AddressesChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if(e.Action == NotifyCollectionChangedAction.Remove)
                 foreach (Address oldItem in e.OldItems)
