@@ -7,7 +7,7 @@ namespace Privenex.Common.Abstractions
     {
         bool IsFileExists(string path);
         void DeleteFile(string path);
-        string CompinePath(string path1, string path2);
+        string CombinePath(string path1, string path2);
         string GetDatabaseFolder();
         bool CheckInternetConnection();
     }

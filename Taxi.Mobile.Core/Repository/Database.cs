@@ -337,7 +337,7 @@ namespace Taxi.Mobile.Core.Repository
 
         private string DatabaseFileName
         {
-            get { return EnvironmentProvider.CompinePath (EnvironmentProvider.GetDatabaseFolder (), DbFileName); }
+            get { return EnvironmentProvider.CombinePath (EnvironmentProvider.GetDatabaseFolder (), DbFileName); }
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Taxi.Mobile.Droid.Implementation
             File.Delete(path);
         }
 
-        public string CompinePath(string path1, string path2)
+        public string CombinePath(string path1, string path2)
         {
             return Path.Combine(path1, path2);
         }

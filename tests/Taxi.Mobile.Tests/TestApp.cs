@@ -80,7 +80,7 @@ namespace Taxi.Mobile.Tests
 
             public bool IsFileExists(string path) { return File.Exists(path); }
             public void DeleteFile(string path) { File.Delete(path); }
-            public string CompinePath(string path1, string path2) { return Path.Combine(path1, path2); }
+            public string CombinePath(string path1, string path2) { return Path.Combine(path1, path2); }
             public string GetDatabaseFolder() { return Folder; }
             public bool CheckInternetConnection() { return true; }
             public void Dispose() { Directory.Delete(Folder, true); }
