@@ -36,7 +36,7 @@ namespace Taxi.Mobile.Droid.Controls
         {
             if (Driver == null) return;
 
-            // Title is car model and colour, snippet is the driver number.
+            // Snippet is car model and colour, title is the driver number.
             Marker = CreateMarker(Driver.Latitude, Driver.Longitude, Driver.CarModel + " " + Driver.CarColor, Driver.Number, _markerResourceId, Marker);
         }
     }
