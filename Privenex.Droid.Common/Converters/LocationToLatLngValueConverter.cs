@@ -24,10 +24,10 @@ namespace Privenex.Droid.Common.Converters
         {
 
             return new Location()
-                           {
-                               Lat = value.Latitude,
-                               Lng = value.Longitude
-                           };
+                {
+                    Lat = value.Latitude,
+                    Lng = value.Longitude
+                };
         }
     }
 }
