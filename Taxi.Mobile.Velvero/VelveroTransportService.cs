@@ -17,15 +17,13 @@ namespace Taxi.Mobile.Velvero
 {
     internal class VelveroTransportService : TransportBase
     {
-        private User _currentUser;
-
         IUserService UserService { get; set; }
 
         private User CurrentUser
         {
-            // Lazily loads the user once and keeps it; a null result is not cached, so UserService
-            // is asked again on every access until it returns a user.
-            get { return _currentUser ?? (_currentUser = UserService.GetCurrentUser()); }
+            // Asked of UserService on every access, so a code stored by a later sign-in is the one
+            // the next request sends.
+            get { return UserService.GetCurrentUser(); }
         }
 
         public VelveroTransportService(IEnvironmentProvider environment, IMvxMessenger messenger, ICookieStore cookieStore, IUserService userService)
@@ -251,7 +249,7 @@ namespace Taxi.Mobile.Velvero
 
         public void GetData<TResponse>(string command, Dictionary<string, string> param, Action<DownloadHelper.Result<TResponse>> callback) where TResponse : BriribexResponse
         {
-            // This overload requires a cached user and throws NotAuthorizedException before any
+            // This overload requires a stored user and throws NotAuthorizedException before any
             // request; the parameterless overload instead falls back to an empty phone and code.
             if (CurrentUser == null)
                 throw new NotAuthorizedException();

@@ -32,11 +32,11 @@ namespace Taxi.Mobile.Core.ViewModels
         private const string MessageRequestCode = "Message.RequestCode";
         
         /// <summary>
-        /// Both tokens are kept so the weakly held messenger subscriptions stay alive as long as
-        /// this view model.
+        /// Both tokens are kept so the weakly held messenger subscriptions stay alive; the
+        /// verification one only while the screen is shown.
         /// </summary>
         private readonly MvxSubscriptionToken _codeSubscriptionToken;
-        private readonly MvxSubscriptionToken _verificationSubscriptionToken;
+        private MvxSubscriptionToken _verificationSubscriptionToken;
         private string _name;
         private string _phone;
         private string _code;
@@ -148,6 +148,24 @@ namespace Taxi.Mobile.Core.ViewModels
             AuthenticationService.GetCodeAsync(Phone, Name);
             ShowProgressMessage(TextSource.GetText(MessageRequestCode));
             CanEnterCode = true;
+        }
+
+        public override void OnActivated()
+        {
+            base.OnActivated();
+
+            if (_verificationSubscriptionToken == null)
+                _verificationSubscriptionToken = Messenger.Subscribe<AuthenticationVerificationInfo>(this.HandleAuthenticationVerificationInfo);
+        }
+
+        public override void OnDeactivated()
+        {
+            base.OnDeactivated();
+
+            // Stops listening once the screen is left, so a later registration's reply cannot store
+            // this screen's phone and code or navigate from here.
+            Messenger.Unsubscribe<AuthenticationVerificationInfo>(_verificationSubscriptionToken);
+            _verificationSubscriptionToken = null;
         }
 
         private void HandleAuthenticationCodeInfo(AutenticationCodeInfo message)

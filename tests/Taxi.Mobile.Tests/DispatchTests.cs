@@ -134,6 +134,19 @@ namespace Taxi.Mobile.Tests
             Assert.True(Published<AuthenticationVerificationInfo>(() => registration.CheckCodeCommand.Execute(null)).IsSuccessful);
             Mvx.Resolve<IAuthenticationService>().Logout();
             Assert.False(Mvx.Resolve<IUserService>().GetCurrentUser().IsAuthenicated);
+
+            // The screen left, the phone is registered again with a new code: only the new screen
+            // signs in and moves on, and the next request carries the new code.
+            registration.OnDeactivated();
+            var again = Load<RegistrationViewModel>(new MvxViewModelRequest(typeof(RegistrationViewModel), null));
+            again.Name = "Анна";
+            again.Phone = "+7 (900) 111-22-33";
+            Assert.True(Published<AutenticationCodeInfo>(() => again.GetCodeCommand.Execute(null)).IsSuccessful);
+            again.Code = CodeSentTo("+79001112233");
+            var shown = _dispatcher.Requests.Count;
+            Assert.True(Published<AuthenticationVerificationInfo>(() => again.CheckCodeCommand.Execute(null)).IsSuccessful);
+            Assert.Single(_dispatcher.Requests.Skip(shown));
+            Assert.True(Published<OrderCalculationInfo>(() => Mvx.Resolve<IOrderService>().CalculateOrder(NewOrder())).IsSuccessful);
         }
 
         [Fact]
