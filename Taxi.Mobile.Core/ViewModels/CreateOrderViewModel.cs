@@ -31,8 +31,8 @@ namespace Taxi.Mobile.Core.ViewModels
         private bool _haveFares;
         private bool _canCreateOrder;
 
-        private readonly MvxSubscriptionToken _fareFoundToken;
-        private readonly MvxSubscriptionToken _orderCreationToken;
+        private MvxSubscriptionToken _fareFoundToken;
+        private MvxSubscriptionToken _orderCreationToken;
 
         private MvxCommand _createOrderCommand;
         private MvxCommand _changeOrderOptionsCommand;
@@ -329,6 +329,12 @@ namespace Taxi.Mobile.Core.ViewModels
         {
             base.OnActivated();
 
+            if (_fareFoundToken == null)
+            {
+                _fareFoundToken = Messenger.SubscribeOnMainThread<OrderCalculationInfo>(HandleFareFound);
+                _orderCreationToken = Messenger.Subscribe<CreateOrderInfo>(HandleOrderCreation);
+            }
+
             // Moves any start time less than 20 minutes ahead to now plus 20; a null StartDateTime
             // compares false and is left as is.
             if (DateTime.Now.AddMinutes(20) > Model.StartDateTime)
@@ -343,6 +349,17 @@ namespace Taxi.Mobile.Core.ViewModels
             {
                 CalculateOrder();
             }
+        }
+
+        public override void OnDeactivated()
+        {
+            base.OnDeactivated();
+
+            // Stops listening once the screen is left, so a summary kept in the back stack does not
+            // take the fares or the confirmation meant for a later order.
+            Messenger.Unsubscribe<OrderCalculationInfo>(_fareFoundToken);
+            Messenger.Unsubscribe<CreateOrderInfo>(_orderCreationToken);
+            _fareFoundToken = null;
         }
     }
 }

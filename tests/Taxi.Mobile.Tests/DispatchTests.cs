@@ -217,6 +217,17 @@ namespace Taxi.Mobile.Tests
             Assert.Equal("Renault Logan", order.Driver.CarModel);
             Assert.Equal("белый", order.Driver.CarColor);
             Assert.InRange(order.Driver.Latitude, 59.93, 59.96);
+
+            // The summary left behind keeps its order's fare and total through a shorter second
+            // order's fares and confirmation.
+            summary.OnDeactivated();
+            var total = order.TotalPrice;
+            var second = Load<CreateOrderViewModel>(new MvxViewModelRequest(typeof(CreateOrderViewModel), null));
+            NewOrder().ChangeAddress(x => x.To.Latitude = 59.9424);
+            Published<OrderCalculationInfo>(second.OnActivated);
+            Assert.True(Published<CreateOrderInfo>(() => second.CreateOrderCommand.Execute(null)).IsSuccessful);
+            Assert.Equal(total, order.TotalPrice);
+            Assert.Equal(total, Mvx.Resolve<IRepository>().GetOrders(order.OwnerId).Single(x => x.ServiceId == order.ServiceId).TotalPrice);
         }
 
         [Fact]
