@@ -220,7 +220,8 @@ namespace Taxi.Mobile.Velvero
 
         public override void GetData<TResponse>(string command, Action<DownloadHelper.Result<TResponse>> callback)
         {
-            GetData(command, CurrentUser == null ? string.Empty : CurrentUser.Phone, CurrentUser == null ? string.Empty : CurrentUser.Code, null, callback);
+            User user = CurrentUser;
+            GetData(command, user == null ? string.Empty : user.Phone, user == null ? string.Empty : user.Code, null, callback);
         }
 
         public override void GetOrderInfo(string serviceId, Action<OrderDetailsInfo> callback)
@@ -251,9 +252,10 @@ namespace Taxi.Mobile.Velvero
         {
             // This overload requires a stored user and throws NotAuthorizedException before any
             // request; the parameterless overload instead falls back to an empty phone and code.
-            if (CurrentUser == null)
+            User user = CurrentUser;
+            if (user == null)
                 throw new NotAuthorizedException();
-            GetData(command, CurrentUser.Phone, CurrentUser.Code, param, callback);
+            GetData(command, user.Phone, user.Code, param, callback);
         }
 
         private void GetData<TResponse>(string command, string phone, string code, Dictionary<string, string> param, Action<DownloadHelper.Result<TResponse>> callback) where TResponse : class
