@@ -10,6 +10,7 @@ using AndroidHost;
 using Cirrious.CrossCore;
 using Geocoder;
 using TaxiDispatch;
+using Taxi.Mobile.Abstractions;
 using Taxi.Mobile.Core.Application;
 using Taxi.Mobile.Droid;
 using Taxi.Mobile.Droid.Views;
@@ -131,6 +132,8 @@ namespace Taxi.Mobile.Tests
             typeof(App).Assembly.GetType("Taxi.Mobile.Core.Services.OrderService").GetField("_order", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             _phone = new Phone(typeof(SplashScreen).Assembly);
             _phone.Launch();
+            // The services list is stored from a worker thread; a draft order made before it has no options.
+            Assert.True(_phone.WaitFor(() => Mvx.Resolve<IRepository>().GetProvider() != null), "no services stored");
         }
 
         /// <summary>Switches the phone off once the work on its way has run, so none of it lands on the next phone.</summary>
