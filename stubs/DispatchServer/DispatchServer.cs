@@ -59,7 +59,8 @@ namespace TaxiDispatch
         private readonly Drivers _drivers;
         private HttpListener _listener;
         private Timer _timer;
-        private int _nextOrderId = 1000;
+        // Taken from the start time, so no run hands out a number an earlier run gave.
+        private long _nextOrderId = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
         public int Port { get; private set; }
 
