@@ -1,7 +1,8 @@
 // Stands in for the taxi company's dispatch API: an HTTP server on 127.0.0.1 taking the form the
 // app's transport posts (sender_key, company_key, function, client_phone, password = MD5 hex of the
 // last code sent, plus each function's fields) and answering JSON in the shape the app reads.
-// Accounts, codes and orders live in memory; the codes that would go out by SMS are written to the log.
+// Accounts (codes) and orders live in memory and, when a file is given, are kept in it: read at the
+// start and written when they change. The codes that would go out by SMS are written to the log.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,6 +27,7 @@ namespace TaxiDispatch
         private const string OrderNotFound = "Данные по заказу не найдены!";
 
         private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.Create(UnicodeRanges.All) };
+        private static readonly JsonSerializerOptions FileOptions = new JsonSerializerOptions(JsonOptions) { IncludeFields = true };
 
         /// <summary>
         /// The company's services (order options): key, name, price.
@@ -57,6 +59,8 @@ namespace TaxiDispatch
         private readonly Random _random = new Random();
         private readonly TextWriter _log;
         private readonly Drivers _drivers;
+        private readonly string _file;
+        private string _saved;
         private HttpListener _listener;
         private Timer _timer;
         // Taken from the start time, so no run hands out a number an earlier run gave.
@@ -73,9 +77,9 @@ namespace TaxiDispatch
 
         /// <summary>
         /// Port 0 picks a free loopback port. A car takes an order after driverDelay; from then on
-        /// the order moves on one stage each statusStep.
+        /// the order moves on one stage each statusStep. With a file, the accounts and orders are kept in it.
         /// </summary>
-        public DispatchServer(int port, TextWriter log, TimeSpan driverDelay, TimeSpan statusStep)
+        public DispatchServer(int port, TextWriter log, TimeSpan driverDelay, TimeSpan statusStep, string file = null)
         {
             if (port == 0)
             {
@@ -87,6 +91,30 @@ namespace TaxiDispatch
             Port = port;
             _log = TextWriter.Synchronized(log);
             _drivers = new Drivers(_log, driverDelay, statusStep);
+            _file = file;
+            if (_file == null || !File.Exists(_file))
+                return;
+            DispatchState state = JsonSerializer.Deserialize<DispatchState>(File.ReadAllText(_file), FileOptions);
+            foreach (KeyValuePair<string, string> account in state.Codes)
+                _codes.Add(account.Key, account.Value);
+            foreach (DispatchOrder order in state.Orders)
+                _orders.Add(order.Id, order);
+        }
+
+        /// <summary>
+        /// Writes the accounts and orders to the file, when there is one and they changed since the last write.
+        /// </summary>
+        private void Save()
+        {
+            if (_file == null)
+                return;
+            string text = JsonSerializer.Serialize(new DispatchState { Codes = _codes, Orders = _orders.Values.ToList() }, FileOptions);
+            if (text == _saved)
+                return;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(_file)));
+            File.WriteAllText(_file + ".tmp", text);
+            File.Move(_file + ".tmp", _file, true);
+            _saved = text;
         }
 
         public void Start()
@@ -94,7 +122,7 @@ namespace TaxiDispatch
             _listener = new HttpListener();
             _listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
             _listener.Start();
-            _timer = new Timer(x => { lock (_sync) _drivers.Step(_orders.Values, DateTime.Now); }, null, 50, 50);
+            _timer = new Timer(x => { lock (_sync) if (_drivers.Step(_orders.Values, DateTime.Now)) Save(); }, null, 50, 50);
             Task.Run(Listen);
         }
 
@@ -136,7 +164,10 @@ namespace TaxiDispatch
                 Dictionary<string, string> form = ParseForm(body + "&" + context.Request.Url.Query.TrimStart('?'));
                 object answer;
                 lock (_sync)
+                {
                     answer = Answer(form);
+                    Save();
+                }
                 byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer, JsonOptions));
                 context.Response.ContentType = "application/json; charset=utf-8";
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);

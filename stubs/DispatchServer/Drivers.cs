@@ -63,8 +63,17 @@ namespace TaxiDispatch
     }
 
     /// <summary>
+    /// What the server keeps in its file: each account's last code by phone, and the orders.
+    /// </summary>
+    public class DispatchState
+    {
+        public Dictionary<string, string> Codes = new Dictionary<string, string>();
+        public List<DispatchOrder> Orders = new List<DispatchOrder>();
+    }
+
+    /// <summary>
     /// A car takes a waiting order after the delay; from then on the order moves on by one stage
-    /// each step. The caller's timer calls Step often.
+    /// each step. The caller's timer calls Step often; it tells whether an order moved on.
     /// </summary>
     public class Drivers
     {
@@ -92,11 +101,16 @@ namespace TaxiDispatch
             _step = step;
         }
 
-        public void Step(IEnumerable<DispatchOrder> orders, DateTime now)
+        public bool Step(IEnumerable<DispatchOrder> orders, DateTime now)
         {
             List<DispatchOrder> all = orders.ToList();
+            bool moved = false;
             foreach (DispatchOrder order in all.Where(x => !x.IsFinal && x.NextStep <= now))
+            {
                 Advance(order, all, now);
+                moved |= order.NextStep > now || order.IsFinal;
+            }
+            return moved;
         }
 
         private void Advance(DispatchOrder order, List<DispatchOrder> all, DateTime now)
@@ -108,7 +122,8 @@ namespace TaxiDispatch
                 case Status.Waiting:
                     if (now - order.Created < _delay)
                         return;
-                    car = _cars.FirstOrDefault(c => !all.Any(o => o.Car == c && !o.IsFinal));
+                    // By number: an order read back from the server's file holds its own copy of the car.
+                    car = _cars.FirstOrDefault(c => !all.Any(o => o.Car != null && o.Car.Number == c.Number && !o.IsFinal));
                     if (car == null)
                     {
                         // Nobody took the order in three times the usual delay.
